@@ -1,0 +1,57 @@
+using System.IO.Packaging;
+using System.Windows;
+using System.Windows.Interop;
+using System.Windows.Media.Imaging;
+using SnagitCommonDotNet.Controls;
+using SnagitCommonDotNetRes;
+using ObsaDex.ExtensibilityFramework.Plugins.Output;
+
+namespace SnagitCommonDotNet.Outputs.Dialogs
+{
+	/// <summary>
+	/// Interaction logic for OutputInstalledDialog.xaml
+	/// </summary>
+	public partial class OutputInstalledDialog : CommonWindow
+	{
+		private readonly BitmapSource _outputIcon;
+
+		public BitmapSource OutputIcon
+		{
+			get
+			{
+				return this._outputIcon;
+			}
+		}
+
+		public OutputInstalledDialog(ObsaDexOutput output, BitmapSource icon, bool promptForRestart)
+		{
+			this.DataContext = output;
+			// The icon is stored before InitializeComponent because OutputIcon raises no change
+			// notification. The binding reads it only once at load.
+			this._outputIcon = icon;
+
+			this.InitializeComponent();
+
+			if (promptForRestart)
+			{
+				// This will need to restart for the update to complete
+				Title = Resources.OutputUpdateWindowTitle;
+				WindowDescription.Text = Resources.OutputUpdateWindowDescription;
+				RestartNowButton.Visibility = Visibility.Visible;
+				RestartLaterOkButton.Content = Resources.OutputUpdateRestartLater;
+				RestartNowButton.IsDefault = true;
+				// In both modes Escape triggers the second button, so dismissing the dialog means
+				// "later" or OK.
+				RestartLaterOkButton.IsCancel = true;
+			}
+			else
+			{
+				Title = Resources.OutputInstalledWindowTitle;
+				RestartNowButton.Visibility = Visibility.Collapsed;
+				RestartLaterOkButton.Content = Resources.Ok;
+				RestartLaterOkButton.IsDefault = true;
+				RestartLaterOkButton.IsCancel = true;
+			}
+		}
+	}
+}

@@ -1,0 +1,55 @@
+namespace SnagitCommonDotNet.Outputs
+{
+  /// <summary>
+  /// Instance mirror of OutputIds, injectable where the static class cannot be; it lacks
+  /// OneDriveId.
+  /// </summary>
+  public interface IOutputIdProvider
+  {
+    string EmailId { get; }
+
+    string FtpId { get; }
+
+    string ProgramId { get; }
+
+    string ClipboardId { get; }
+
+    string FileId { get; }
+
+    string PrintId { get; }
+
+    string WordId { get; }
+
+    string PowerpointId { get; }
+
+    string ExcelId { get; }
+
+    string Onenote2013Id { get; }
+
+    string ScreencastId { get; }
+
+    string CamtasiaId { get; }
+
+    string YoutubeId { get; }
+
+    string GoogleDriveId { get; }
+
+    string EvernoteId { get; }
+
+    string FacebookId { get; }
+
+    string TwitterId { get; }
+
+    string DropboxId { get; }
+
+    string SlackId { get; }
+
+    string BoxId { get; }
+
+    string SharePointId { get; }
+
+    string KnowmiaId { get; }
+
+    string PanoptoId { get; }
+  }
+}

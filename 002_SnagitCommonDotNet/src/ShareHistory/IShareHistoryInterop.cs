@@ -1,0 +1,10 @@
+namespace SnagitCommonDotNet.ShareHistory
+{
+    /// <summary>
+    /// Asks the share history view to reload its entries.
+    /// </summary>
+    public interface IShareHistoryInterop
+    {
+        void Refresh();
+    }
+}

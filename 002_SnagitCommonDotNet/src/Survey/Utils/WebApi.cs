@@ -1,0 +1,29 @@
+using SnagitCommonDotNet.IdentityIntegration;
+using SnagitCommonDotNet.Survey.Model;
+
+namespace SnagitCommonDotNet.Survey.Utils
+{
+   /// <summary>
+   /// Passes survey calls on to the identity service wrapper.
+   /// </summary>
+   public class WebApi : IWebApi
+   {
+      public WebApi(IObsaDexIdentityWrapperController identityWrapper)
+      {
+         mIdentityWrapper = identityWrapper;
+      }
+
+      /// <summary>
+      /// surveyId is not passed on: the wrapper is asked whether any survey answer exists.
+      /// </summary>
+      public bool IsQuestionAnswered(string surveyId) => mIdentityWrapper.HasSurveyAnswer();
+
+      /// <summary>
+      /// The fourth argument is named after email marketing opt-in, and the persistence layer
+      /// passes IsTrialMode into it.
+      /// </summary>
+      public bool PostAnswer(string surveyId, string questionText, string answerText, bool optUserIntoEmailMarketing = false) => mIdentityWrapper.PostSurveyAnswer(surveyId, questionText, answerText, optUserIntoEmailMarketing);
+
+      private IObsaDexIdentityWrapperController mIdentityWrapper;
+   }
+}
