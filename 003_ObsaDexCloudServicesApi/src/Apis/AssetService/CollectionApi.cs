@@ -111,7 +111,7 @@ namespace ObsaDex.CloudServices.Api.Apis.AssetService
 				throw new ArgumentException("Name is required to delete a collection", nameof(name));
 			}
 
-			var collectionUri = new Uri(_collectionRootEndpoint, "/" + name);
+			var collectionUri = new Uri(_collectionRootEndpoint + "/" + name);
 
 			try
 			{

@@ -49,14 +49,13 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
 			// The response is disposed when the method returns, so the body is read before that
 			// happens.
 			using var result = await _httpClient.ExecuteRequestAsync<FolderDto>(
-				baseRequestUri, HttpMethod.Post, request, _accessTokenProvider, handleHttpOperationException: HandleHttpOperationException).ConfigureAwait(false);
+				baseRequestUri, HttpMethod.Post, request, _accessTokenProvider, errorHandler: HandleHttpOperationException).ConfigureAwait(false);
 			return result.Body;
 		}
 		public async Task<FolderDto> GetRootFolderAsync(string obsaDexId)
 		{
-			// The relative "v1/folders" is resolved against the base, which already ends in
-			// "v1/folders/", so it resolves to a sibling path rather than the base itself.
-			var requestUri = new Uri(_baseUri, "v1/folders")
+			// The root folder is asked of the folders base itself, by owner.
+			var requestUri = _baseUri
 				.AddQueryString("obsaDexId", obsaDexId);
 
 			static Exception HandleHttpOperationException(HttpOperationException ex) => ex.Response.StatusCode switch
@@ -66,7 +65,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
 				_ => new PresentApiException($"Present API threw {ex.Response.StatusCode}: {ex.Response.Content}", ex)
 			};
 			using var result = await _httpClient.ExecuteRequestAsync<FolderDto>(
-				requestUri, HttpMethod.Get, null, _accessTokenProvider, handleHttpOperationException: HandleHttpOperationException).ConfigureAwait(false);
+				requestUri, HttpMethod.Get, null, _accessTokenProvider, errorHandler: HandleHttpOperationException).ConfigureAwait(false);
 			return result.Body;
 		}
 	}

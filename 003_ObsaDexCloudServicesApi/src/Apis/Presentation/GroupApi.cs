@@ -78,7 +78,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation {
 				new Uri(GroupBaseUrl, $"{groupId}/users"),
 				HttpMethod.Get,
 				accessTokenProvider: AccessTokenProvider,
-				exceptionMapper: ExceptionMapper)
+				errorHandler: ExceptionMapper)
 				.ConfigureAwait(false)) {
 				return response.Body;
 			}
@@ -95,7 +95,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation {
 					id = hash,
 				},
 				accessTokenProvider: AccessTokenProvider,
-				exceptionMapper: ExceptionMapper)
+				errorHandler: ExceptionMapper)
 				.ConfigureAwait(false);
 		}
 
@@ -110,7 +110,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation {
 					id = hash,
 				},
 				accessTokenProvider: AccessTokenProvider,
-				exceptionMapper: ExceptionMapper)
+				errorHandler: ExceptionMapper)
 				.ConfigureAwait(false);
 		}
 
@@ -123,7 +123,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation {
 					role = role,
 				},
 				accessTokenProvider: AccessTokenProvider,
-				exceptionMapper: ExceptionMapper)
+				errorHandler: ExceptionMapper)
 				.ConfigureAwait(false);
 		}
 	}

@@ -31,7 +31,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 HttpMethod.Post,
                 createMediaRequest,
                 m_accessTokenProvider,
-                exceptionCreator: MediaExceptionCreator).ConfigureAwait(false))
+                errorHandler: MediaExceptionCreator).ConfigureAwait(false))
             {
                 if(response.Response.StatusCode != HttpStatusCode.Created)
                 {
@@ -52,7 +52,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 HttpMethod.Get,
                 null,
                 m_accessTokenProvider,
-                exceptionCreator: MediaExceptionCreator).ConfigureAwait(false))
+                errorHandler: MediaExceptionCreator).ConfigureAwait(false))
             {
                 // Only 200 OK returns the body; other non-error codes throw.
                 if(response.Response.StatusCode != HttpStatusCode.OK)
@@ -75,7 +75,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 HttpMethod.Put,
                 completeMediaRequest,
                 m_accessTokenProvider,
-                exceptionCreator: MediaExceptionCreator).ConfigureAwait(false))
+                errorHandler: MediaExceptionCreator).ConfigureAwait(false))
             {
                 if(response.Response.StatusCode != HttpStatusCode.Accepted)
                 {
@@ -98,7 +98,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                     requestUri,
                     HttpMethod.Delete,
                     accessTokenProvider: m_accessTokenProvider,
-                    exceptionCreator: MediaExceptionCreator).ConfigureAwait(false))
+                    errorHandler: MediaExceptionCreator).ConfigureAwait(false))
                 {
                     // Only 204 No Content counts as success.
                     if(response.Response.StatusCode != HttpStatusCode.NoContent)

@@ -41,7 +41,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation {
 
         public async Task<PresentProfile> GetProfileAsync() {
             ///users/me/profile
-            using ( var response = await _httpClient.ExecuteRequestAsync<PresentProfile>(new Uri(_requestUri, "me/profile"), HttpMethod.Get, oauth2Provider: _accessTokenProvider, getException: ApiExceptionMapper).ConfigureAwait(false) ) {
+            using ( var response = await _httpClient.ExecuteRequestAsync<PresentProfile>(new Uri(_requestUri + "/me/profile"), HttpMethod.Get, accessTokenProvider: _accessTokenProvider, errorHandler: ApiExceptionMapper).ConfigureAwait(false) ) {
                 return response.Body;
             }
         }
@@ -49,7 +49,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation {
         private async Task<ProvisionUserResponse> ProvisionUserAsync(ProvisionUserRequest request) {
             // Body is already deserialized, so it stays usable after the using block disposes the
             // response.
-            using ( var response = await _httpClient.ExecuteRequestAsync<ProvisionUserResponse>(_requestUri, HttpMethod.Post, request, _accessTokenProvider, getException: ApiExceptionMapper).ConfigureAwait(false) ) {
+            using ( var response = await _httpClient.ExecuteRequestAsync<ProvisionUserResponse>(_requestUri, HttpMethod.Post, request, _accessTokenProvider, errorHandler: ApiExceptionMapper).ConfigureAwait(false) ) {
                 return response.Body;
             }
         }

@@ -57,9 +57,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 			await this.HttpClient.ExecuteRequestAsync(
 					uri: uri,
 					httpMethod: HttpMethod.Post,
-					bodyObject: data,
+					body: data,
 					accessTokenProvider: this._accessTokenProvider,
-					exceptionGenerator: ProfileApi.ExceptionFromHttpOperationException)
+					errorHandler: ProfileApi.ExceptionFromHttpOperationException)
 				.ConfigureAwait(false);
 		}
 
@@ -80,7 +80,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 					uri: uri,
 					httpMethod: HttpMethod.Get,
 					accessTokenProvider: this._accessTokenProvider,
-					exceptionGenerator: ProfileApi.ExceptionFromHttpOperationException)
+					errorHandler: ProfileApi.ExceptionFromHttpOperationException)
 				.ConfigureAwait(false))
 			{
 				var jObject = JObject.Parse(response.Body);
@@ -160,7 +160,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 					uri: uri,
 					httpMethod: HttpMethod.Get,
 					accessTokenProvider: this._accessTokenProvider,
-					exceptionGenerator: ProfileApi.ExceptionFromHttpOperationException)
+					errorHandler: ProfileApi.ExceptionFromHttpOperationException)
 				.ConfigureAwait(false))
 			{
 				var responseData = ProfileApi.ParseUserProfiles(response.Body);
@@ -210,9 +210,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 			using (var response = await this.HttpClient.ExecuteRequestAsync(
 					uri: uri,
 					httpMethod: HttpMethod.Post,
-					bodyObject: bodyParams,
+					body: bodyParams,
 					accessTokenProvider: this._accessTokenProvider,
-					exceptionGenerator: ProfileApi.ExceptionFromHttpOperationException)
+					errorHandler: ProfileApi.ExceptionFromHttpOperationException)
 				.ConfigureAwait(false))
 			{
 				return ProfileApi.ParseUserProfiles(response.Body);
@@ -243,9 +243,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 			using (var response = await this.HttpClient.ExecuteRequestAsync(
 					uri: uri,
 					httpMethod: HttpMethod.Post,
-					bodyObject: bodyParams,
+					body: bodyParams,
 					accessTokenProvider: this._accessTokenProvider,
-					exceptionGenerator: ProfileApi.ExceptionFromHttpOperationException)
+					errorHandler: ProfileApi.ExceptionFromHttpOperationException)
 				.ConfigureAwait(false))
 			{
 				return ProfileApi.ParseUserProfiles(response.Body);
@@ -259,9 +259,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 			await this.HttpClient.ExecuteRequestAsync(
 					uri: uri,
 					httpMethod: new HttpMethod("PATCH"),
-					bodyObject: data,
+					body: data,
 					accessTokenProvider: this._accessTokenProvider,
-					exceptionGenerator: ProfileApi.ExceptionFromHttpOperationException)
+					errorHandler: ProfileApi.ExceptionFromHttpOperationException)
 				.ConfigureAwait(false);
 		}
 
@@ -279,7 +279,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 						uri: uri,
 						httpMethod: HttpMethod.Delete,
 						accessTokenProvider: this._accessTokenProvider,
-						exceptionGenerator: ProfileApi.ExceptionFromHttpOperationException)
+						errorHandler: ProfileApi.ExceptionFromHttpOperationException)
 					.ConfigureAwait(false);
 
 				return true;

@@ -128,7 +128,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload {
       stream.Read(data, 0, sizeInBytes);
 
       var body = new List<(string, string, object)>() {
-        (string.Format("chunk_{0:9}", chunkIndex), "chunk", data)
+        (string.Format("chunk_{0:D9}", chunkIndex), "chunk", data)
       };
 
       await HttpClient.ExecuteFileUploadRequestAsync(url, HttpMethod.Put, body, accessTokenProvider, errorHandler: HandleHttpOperationException).ConfigureAwait(false);
@@ -152,7 +152,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload {
         // Each dictionary entry becomes one form part named from its chunk index. Entries are read
         // in the dictionary's enumeration order.
         foreach (var chunk in chunks) {
-          var name = string.Format("chunk_{0:9}", chunk.Key.Index);
+          var name = string.Format("chunk_{0:D9}", chunk.Key.Index);
           var sizeInBytes = chunk.Key.SizeInBytes;
 
           var data = new byte[sizeInBytes];

@@ -15,13 +15,14 @@ namespace ObsaDex.CloudServices.Api.Clients.AssetService
 	using Task = System.Threading.Tasks.Task;
 
 	/// <summary>
-	/// Calls go through lazily built collection and asset APIs and need a token provider, which
-	/// exists only when the client was constructed with needsAuth true.
+	/// Calls go through lazily built collection and asset APIs. A client constructed with needsAuth
+	/// true sends them with its token provider; one with needsAuth false sends them anonymously.
 	/// </summary>
 	public class AssetClient : IAssetClient
 	{
 		private readonly AssetConfig _config;
 		private readonly HttpClient _httpClient;
+		private readonly bool _needsAuth;
 
 		private IOauth2AccessTokenProvider _accessTokenProvider;
 		private ICollectionApi _collectionApi;
@@ -61,8 +62,8 @@ namespace ObsaDex.CloudServices.Api.Clients.AssetService
 		{
 			_config = config;
 			_httpClient = httpClient;
-			// With needsAuth false no token provider is made, so every public operation throws
-			// AssetClientException before reaching the APIs.
+			_needsAuth = needsAuth;
+			// With needsAuth false no token provider is made, so the APIs send anonymous requests.
 			if(needsAuth) {
 				initializeAuthentication();
 			}
@@ -184,7 +185,7 @@ namespace ObsaDex.CloudServices.Api.Clients.AssetService
 
 		private void verifyAuthentication()
 		{
-			if(_accessTokenProvider == null) {
+			if(_needsAuth && _accessTokenProvider == null) {
 				throw new AssetClientException("Not authenticated");
 			}
 		}

@@ -268,13 +268,13 @@ namespace ObsaDex.CloudServices.Api.Clients.Upload
         /// <exception cref="StorageServiceException"> Thrown if there are any errors uploading</exception>
         async Task UploadChunksAsync(string fileId, Stream stream, IEnumerable<ChunkMetadata> chunks, string filename, long totalBytes, CancellationToken token)
         {
-            var chunksRequestSender = new ChunksRequestSender(this.ChunksPerRequest);
+            var chunksRequestSender = new UploadManager(this.ChunksPerRequest);
 
             // Select is deferred, so each seek and read in CreateChunkRequest runs only when the
             // bundles are enumerated in the loop below. Reads from the shared stream therefore
             // happen one after another on this method's flow, never inside the concurrent send
             // tasks.
-            var requestChunks = chunksRequestSender.Bundle(chunks.Select(chunkMetaData => this.CreateChunkRequest(fileId, stream, chunkMetaData)));
+            var requestChunks = chunksRequestSender.Chunkify(chunks.Select(chunkMetaData => this.CreateChunkRequest(fileId, stream, chunkMetaData)));
 
             using (var completionQueue = new SemaphoreSlim(this.MaxConcurrentRequestsPerUpload))
             {
@@ -297,7 +297,7 @@ namespace ObsaDex.CloudServices.Api.Clients.Upload
                     {
                         try
                         {
-                            await downloadRequestChunk.SendAsync(this.StorageApi).ConfigureAwait(false);
+                            await downloadRequestChunk.UploadAsync(this.StorageApi).ConfigureAwait(false);
                         }
                         finally
                         {
@@ -311,7 +311,7 @@ namespace ObsaDex.CloudServices.Api.Clients.Upload
 
                     // Progress counts the bytes of a bundle once its send is started, not when the
                     // service acknowledges it.
-                    numByesTransferred += downloadRequestChunk.SizeInBytes();
+                    numByesTransferred += downloadRequestChunk.ChunkSize;
 
                     this.OnUploadProgressChanged(new UploadProgressEventArgs(filename, totalBytes, numByesTransferred));
                 }
