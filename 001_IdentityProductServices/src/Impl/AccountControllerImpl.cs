@@ -1,4 +1,3 @@
-using Identity.Product.Services.Impl.Helpers;
 using Identity.Product.Services.Interfaces;
 using Identity.Product.Services.Model;
 using Identity.Product.UI;
@@ -15,7 +14,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Windows;
 using ObsaDex.Logging;
-using Identity.Product.Services.Model.ServerApi;
 using CommonManagedRes;
 using static NeverTranslateNS.NeverTranslateClass;
 
@@ -157,7 +155,7 @@ namespace Identity.Product.Services.Impl
 
 			m_Browser.OpenNewWindow(builder.Uri);
 
-			m_TrialWelcomeTracker?.AddState(NeverTranslate("SigIn-1"));
+			m_TrialWelcomeTracker?.AddState(NeverTranslate("CompleteAuthenticationAsync"));
 		}
 
 		/// <summary>

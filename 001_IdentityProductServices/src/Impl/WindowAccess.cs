@@ -67,7 +67,7 @@ namespace Identity.Product.Services.Impl
 			get { return _window != null; }
 		}
 
-		public void Shutdown(Outcome outcome = Outcome.Canceled)
+		public void Shutdown(Outcome outcome = Outcome.Cancel)
 		{
 			if (HasWindow)
 			{

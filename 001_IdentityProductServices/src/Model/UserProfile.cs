@@ -57,6 +57,12 @@ namespace Identity.Product.Services.Model
 		public Survey Survey { get; set; }
 
 		/// <summary>
+		/// Signed in while the token holds an access token; Token.Revoke ends it.
+		/// </summary>
+		[XmlIgnore]
+		public bool IsSignedIn { get { return !String.IsNullOrEmpty( Token.AccessToken ); } }
+
+		/// <summary>
 		/// True when a refresh token exists and the access token is empty or past its early-expiry
 		/// point.
 		/// </summary>

@@ -133,7 +133,7 @@ namespace Identity.Product.Services.Impl.KeyConveyor
 		/// Built on first use and then cached in the field.
 		/// </summary>
 		private Dictionary<string, int> ProductNameDictionary => this.productNameId ?? (this.productNameId =
-			new Dictionary<string, int>
+			new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
 			{
 				{ "Camtasia", 1 },
 				{ "Snagit", 8 },

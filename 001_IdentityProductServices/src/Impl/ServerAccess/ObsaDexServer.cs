@@ -7,9 +7,7 @@ using System.Globalization;
 using Identity.Product.Services.Impl.ServerAccess.Profile;
 using Identity.Product.Services.Impl.ServerUri;
 
-using Identity.Product.Services.Impl.Trust;
 using Identity.Product.Services.Interfaces;
-using Identity.Product.Services.Interfaces.Messages;
 using Identity.Product.Services.Model;
 using Identity.Product.UI.Interfaces;
 using Identity.Product.UI.Utils;

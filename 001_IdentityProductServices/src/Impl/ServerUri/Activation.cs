@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AccountController;
+using static Identity.Product.Services.AccountController;
 using Identity.Product.Services.Interfaces;
 using NeverTranslateNS;
 
@@ -21,9 +21,9 @@ namespace Identity.Product.Services.Impl.ServerUri
         /// </summary>
         private readonly Dictionary<ServerEnum, string> _map = new Dictionary<ServerEnum, string>
         {
-            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("e.tsc.io/activate") },
-            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("activate.obsadex.com") },
-            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("s.tsc.io/activate") },
+            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("https://e.tsc.io/activate") },
+            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("https://activate.obsadex.com") },
+            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("https://s.tsc.io/activate") },
         };
 
 		private Activation()
@@ -56,9 +56,9 @@ namespace Identity.Product.Services.Impl.ServerUri
 
         private readonly Dictionary<ServerEnum, string> _map = new Dictionary<ServerEnum, string>
         {
-            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("e.tsc.io/library") },
-            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("library.obsadex.com") },
-            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("s.tsc.io/library") },
+            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("https://e.tsc.io/library") },
+            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("https://library.obsadex.com") },
+            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("https://s.tsc.io/library") },
         };
 
 		private Library()
@@ -87,9 +87,9 @@ namespace Identity.Product.Services.Impl.ServerUri
 
         private readonly Dictionary<ServerEnum, string> _map = new Dictionary<ServerEnum, string>
         {
-            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("e.tsc.io/account") },
-            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("account.obsadex.com") },
-            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("s.tsc.io/account") },
+            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("https://e.tsc.io/account") },
+            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("https://account.obsadex.com") },
+            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("https://s.tsc.io/account") },
         };
 
 		private MyAccount()
@@ -117,9 +117,9 @@ namespace Identity.Product.Services.Impl.ServerUri
         /// </summary>
         private readonly Dictionary<ServerEnum, string> _map = new Dictionary<ServerEnum, string>
         {
-            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("e.tsc.io/auth") },
-            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("login.obsadex.com") },
-            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("s.tsc.io/auth") },
+            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("https://e.tsc.io/auth") },
+            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("https://login.obsadex.com") },
+            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("https://s.tsc.io/auth") },
         };
 
         private Signin()
@@ -151,9 +151,9 @@ namespace Identity.Product.Services.Impl.ServerUri
         /// </summary>
         private readonly Dictionary<ServerEnum, string> _map = new Dictionary<ServerEnum, string>
         {
-            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("e.signin.obsadex.com") },
-            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("signin.obsadex.com") },
-            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("s.signin.obsadex.com") },
+            { ServerEnum.Development, NeverTranslateClass.NeverTranslate("https://e.signin.obsadex.com") },
+            { ServerEnum.Live, NeverTranslateClass.NeverTranslate("https://signin.obsadex.com") },
+            { ServerEnum.Stage, NeverTranslateClass.NeverTranslate("https://s.signin.obsadex.com") },
         };
 
         private Signout()
