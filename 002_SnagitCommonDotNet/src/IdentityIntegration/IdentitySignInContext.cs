@@ -9,7 +9,7 @@ using SnagitCommonDotNet.Survey.Model;
 using SnagitCommonDotNet.Survey.Utils;
 using SnagitCommonDotNet.Utilities;
 using ObsaDex.DependencyInjection;
-using Unity.Attributes;
+using Unity;
 using Application = System.Windows.Application;
 
 namespace SnagitCommonDotNet.IdentityIntegration;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ObsaDex.DependencyInjection;
 using Unity;
+using Unity.Injection;
 using Unity.Lifetime;
 using Unity.Registration;
 using Unity.Resolution;
@@ -35,7 +36,7 @@ namespace SnagitCommonDotNet.Utilities
 		/// <param name="injectionMembers">The injection members to use.</param>
 		/// <returns>A reference to this interface, allowing another registration to be chained.</returns>
 		public static IUnityContainer RegisterType(this IDependencyContainer container, Type from, Type to,
-			LifetimeManager lifetimeManager = null, params InjectionMember[] injectionMembers)
+			ITypeLifetimeManager lifetimeManager = null, params InjectionMember[] injectionMembers)
 		{
 			// A null return means nothing was registered, not a failed chain.
 			var adapter = container as SnagitDependencyContainerAdapter;
@@ -57,7 +58,7 @@ namespace SnagitCommonDotNet.Utilities
 		/// <param name="injectionMembers">The injection members to use.</param>
 		/// <returns>A reference to this interface, allowing another registration to be chained.</returns>
 		public static IUnityContainer RegisterType<TFrom, TTo>(this IDependencyContainer container,
-			LifetimeManager lifetimeManager, params InjectionMember[] injectionMembers) where TTo : TFrom
+			ITypeLifetimeManager lifetimeManager, params InjectionMember[] injectionMembers) where TTo : TFrom
 		{
 			var adapter = container as SnagitDependencyContainerAdapter;
 			return adapter?.UnityContainer.RegisterType<TFrom, TTo>(lifetimeManager, injectionMembers);
@@ -72,7 +73,7 @@ namespace SnagitCommonDotNet.Utilities
 		/// <param name="injectionMembers">The injection members to use.</param>
 		/// <returns>The IUnityContainer thus registered.</returns>
 		public static IUnityContainer RegisterType<T>(this IDependencyContainer container,
-			LifetimeManager lifetimeManager = null, params InjectionMember[] injectionMembers)
+			ITypeLifetimeManager lifetimeManager = null, params InjectionMember[] injectionMembers)
 		{
 			// Null becomes a transient lifetime, so each Resolve builds a new instance unless a
 			// manager is supplied.
@@ -176,7 +177,7 @@ namespace SnagitCommonDotNet.Utilities
 
 		public object Resolve(Type t, string name)
 		{
-			return UnityContainer.Resolve(t, name);
+			return ((IUnityContainer)UnityContainer).Resolve(t, name);
 		}
 
 		public IEnumerable<object> ResolveAll(Type t)

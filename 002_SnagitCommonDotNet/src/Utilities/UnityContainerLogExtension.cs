@@ -1,6 +1,6 @@
 using System;
 using Unity.Builder;
-using Unity.Builder.Strategy;
+using Unity.Strategies;
 using Unity.Extension;
 
 namespace SnagitCommonDotNet.Utilities
@@ -49,13 +49,13 @@ namespace SnagitCommonDotNet.Utilities
 				m_logger = logger;
 			}
 
-			public override void PreBuildUp( IBuilderContext context )
+			public override void PreBuildUp( ref BuilderContext context )
 			{
-				// BuildKey is the type actually built after any mapping; OriginalBuildKey is the
+				// Type is the type actually built after any mapping; RegistrationType is the
 				// type requested.
 				m_logger.Log( String.Format( "REGISTERING: {0}, {1}.",
-				                             context.BuildKey.Type,
-				                             context.OriginalBuildKey.Type ) );
+				                             context.Type,
+				                             context.RegistrationType ) );
 			}
 		}
 	}
