@@ -1,3 +1,5 @@
+using System.Windows;
+
 namespace SnagitCommonDotNet
 {
     public partial class App : Application

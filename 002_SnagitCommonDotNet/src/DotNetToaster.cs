@@ -1,3 +1,9 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Interop;
+using System.Windows.Media.Imaging;
+using WPFCommonViewModel.Command;
+
 namespace SnagitCommonDotNet;
 
 public class DotNetToaster : IToaster, IToasterInterop

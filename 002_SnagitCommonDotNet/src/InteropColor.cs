@@ -1,3 +1,6 @@
+using System;
+using System.Windows.Media;
+
 namespace SnagitCommonDotNet
 {
     /// <summary>

@@ -1,3 +1,7 @@
+using System.Collections.ObjectModel;
+using System.Windows.Input;
+using WPFCommonViewModel.ViewModel;
+
 namespace SnagitCommonDotNet;
 
 /// <summary>

@@ -1,3 +1,6 @@
+using System;
+using System.Windows;
+using System.Windows.Input;
 using SnagitCommonDotNet.Utilities;
 
 namespace SnagitCommonDotNet;

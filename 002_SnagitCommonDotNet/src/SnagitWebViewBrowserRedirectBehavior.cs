@@ -5,7 +5,7 @@ using System.Windows.Interactivity;
 using Microsoft.Web.WebView2.Core;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Web;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet
 {

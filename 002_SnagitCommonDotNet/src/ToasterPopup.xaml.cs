@@ -1,3 +1,8 @@
+using System;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+using ObsaDex.Win32;
 using System.Windows.Controls.Primitives;
 using Size = System.Windows.Size;
 

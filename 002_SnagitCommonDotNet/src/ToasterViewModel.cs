@@ -1,3 +1,6 @@
+using System.Windows.Media.Imaging;
+using WPFCommonViewModel.Command;
+
 namespace SnagitCommonDotNet;
 
 public class ToasterViewModel

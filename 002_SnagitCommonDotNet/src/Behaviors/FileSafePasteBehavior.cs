@@ -54,7 +54,7 @@ namespace SnagitCommonDotNet.Behaviors
       // Leading and trailing whitespace is trimmed before the check, so it never affects the
       // result.
       pasteText = pasteText.Trim();
-      if (!System.Text.RegularExpressions.Regex.IsMatch(pasteText, _offendingRegEx))
+      if (System.Text.RegularExpressions.Regex.IsMatch(pasteText, _offendingRegEx))
       {
         // Beep to let the user know the paste was rejected
         SystemSounds.Beep.Play();

@@ -108,7 +108,7 @@ namespace SnagitCommonDotNet.Controls
 
 			// A weak handler on the static event lets the control be collected without
 			// unsubscribing.
-			WeakEventManager<FontUtils, EventArgs>.AddHandler(null, nameof(FontUtils.FontFamiliesChanged), HandleFontFamiliesChanged);
+			WeakEventManager<FontUtils, EventArgs>.AddHandler(null, nameof(FontUtils.AvailableFontFamiliesChanged), HandleFontFamiliesChanged);
 			PopulateListBox();
 
 			// The binding is set after the items exist because the converter maps through the
@@ -136,9 +136,9 @@ namespace SnagitCommonDotNet.Controls
 				Style = (Style)FindResource("FontComboRecentHeaderStyle")
 			};
 
-			BindingOperations.SetBinding(recentFontItem, VisibilityProperty, new Binding(nameof(m_fontUtils.RecentFontFamilies))
+			BindingOperations.SetBinding(recentFontItem, VisibilityProperty, new Binding(nameof(m_fontUtils.RecentFontFamilies) + ".Count")
 			{
-				Source = m_fontUtils?.RecentFontFamilies,
+				Source = m_fontUtils,
 				Converter = new RecentFontVisibilityConverter()
 			});
 
@@ -146,7 +146,7 @@ namespace SnagitCommonDotNet.Controls
 
 			BindingOperations.SetBinding(recentFonts, CollectionContainer.CollectionProperty, new Binding(nameof(m_fontUtils.RecentFontFamilies))
 			{
-				Source = m_fontUtils?.RecentFontFamilies
+				Source = m_fontUtils
 			});
 
 			var headerItem = new ComboBoxItem()
@@ -159,7 +159,7 @@ namespace SnagitCommonDotNet.Controls
 
 			BindingOperations.SetBinding(container, CollectionContainer.CollectionProperty, new Binding(nameof(m_fontUtils.AvailableFontFamilies))
 			{
-				Source = m_fontUtils?.AvailableFontFamilies
+				Source = m_fontUtils
 			});
 
 			// The header items sit in the same list as fonts, so indexes count them: with one

@@ -11,11 +11,11 @@ namespace SnagitCommonDotNet.EffectVms
 
             // Each color gets its own copy so edits to the clone's colors never change the
             // original.
-            settings.MainColor = new InteropColor(this.MainColor.Red, this.MainColor.Green, this.MainColor.Blue);
+            settings.MainColor = new InteropColor(this.MainColor.Red, this.MainColor.Green, this.MainColor.Blue) { Alpha = this.MainColor.Alpha };
 
-            settings.HighlightColor = new InteropColor(this.HighlightColor.Red, this.HighlightColor.Green, this.HighlightColor.Blue);
+            settings.HighlightColor = new InteropColor(this.HighlightColor.Red, this.HighlightColor.Green, this.HighlightColor.Blue) { Alpha = this.HighlightColor.Alpha };
 
-            settings.ShadowColor = new InteropColor(this.ShadowColor.Red, this.ShadowColor.Green, this.ShadowColor.Blue);
+            settings.ShadowColor = new InteropColor(this.ShadowColor.Red, this.ShadowColor.Green, this.ShadowColor.Blue) { Alpha = this.ShadowColor.Alpha };
 
             return settings;
         }

@@ -178,11 +178,6 @@ namespace SnagitCommonDotNet.EffectVms
         private string _customTimeFormat = string.Empty;
         private string _customDateFormat = string.Empty;
 
-        /// <summary>
-        /// Marked NonSerialized, so binary serialization skips the caption options. After such a
-        /// round trip this field is null, and Clone would then throw when it copies it.
-        /// </summary>
-        [NonSerialized]
         private CaptionOptions _imageCaption = new CaptionOptions();
 
         private bool _includeAppName = true;
@@ -196,6 +191,7 @@ namespace SnagitCommonDotNet.EffectVms
     /// Text, colour and font settings for the caption. Its Clone copies the fields only, so
     /// reference-type fields stay shared between the copies.
     /// </summary>
+    [Serializable]
     public class CaptionOptions : ViewModelBase
     {
         public CaptionOptions Clone()

@@ -95,14 +95,13 @@ namespace SnagitCommonDotNet.EffectVms
 
         /// <summary>
         /// The memberwise copy would share the colour objects with the source, so both colours are
-        /// rebuilt from their components. Alpha is not passed to the constructor, so whether the
-        /// clone keeps the source's alpha depends on the InteropColor constructor.
+        /// rebuilt from their components, alpha included.
         /// </summary>
         public EffectColorReplacement Clone()
         {
             EffectColorReplacement clone = (EffectColorReplacement)MemberwiseClone();
-            clone.OldColor = new InteropColor(OldColor.Red, OldColor.Green, OldColor.Blue);
-            clone.NewColor = new InteropColor(NewColor.Red, NewColor.Green, NewColor.Blue);
+            clone.OldColor = new InteropColor(OldColor.Red, OldColor.Green, OldColor.Blue) { Alpha = OldColor.Alpha };
+            clone.NewColor = new InteropColor(NewColor.Red, NewColor.Green, NewColor.Blue) { Alpha = NewColor.Alpha };
             return clone;
         }
 

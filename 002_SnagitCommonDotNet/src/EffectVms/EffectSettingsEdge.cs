@@ -60,9 +60,10 @@ namespace SnagitCommonDotNet.EffectVms
         public override EffectSettings Clone()
         {
             // The memberwise copy shares the directions collection and the child objects, so each
-            // is replaced below. The self-subscription is copied as well, so the clone's handler
-            // list still refers to this instance's handler.
+            // is replaced below. The copied self-subscription is moved to the clone's own handler.
             EffectSettingsEdge clone = (EffectSettingsEdge)MemberwiseClone();
+            clone.PropertyChanged -= HandleSelfPropertyChanged;
+            clone.PropertyChanged += clone.HandleSelfPropertyChanged;
             clone.Directions = new ObservableCollection<Direction>(Directions);
             clone.Border = (EffectSettingsBorder)Border.Clone();
             clone.Shadow = (EffectSettingsShadow)Shadow.Clone();

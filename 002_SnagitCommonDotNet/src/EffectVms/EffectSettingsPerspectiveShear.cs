@@ -40,6 +40,8 @@ namespace SnagitCommonDotNet.EffectVms
 		public override EffectSettings Clone()
 		{
 			EffectSettingsPerspectiveShear settings = (EffectSettingsPerspectiveShear)this.MemberwiseClone();
+			settings.PropertyChanged -= this.OnSelfPropertyChanged;
+			settings.PropertyChanged += settings.OnSelfPropertyChanged;
 
 			// MemberwiseClone would leave both copies sharing Border and Shadow, so those are
 			// cloned separately.

@@ -17,7 +17,7 @@ namespace SnagitCommonDotNet.EffectVms
         public override EffectSettings Clone()
         {
             var retVal = (EffectSettingsShadow)MemberwiseClone();
-            retVal.Color = new InteropColor(Color.Red, Color.Green, Color.Blue);
+            retVal.Color = new InteropColor(Color.Red, Color.Green, Color.Blue) { Alpha = Color.Alpha };
             return retVal;
         }
 

@@ -2,6 +2,7 @@ using System;
 
 namespace SnagitCommonDotNet.EffectVms
 {
+	[Serializable]
 	public class EffectSettingsSpotlightMagnify : EffectSettings
 	{
 		public const double MagnificationMin = 100;

@@ -65,7 +65,7 @@ namespace SnagitCommonDotNet.EffectVms
         public override EffectSettings Clone()
         {
             var retVal = (EffectSettingsWatermark)MemberwiseClone();
-            retVal.TransparentColor = new InteropColor(TransparentColor.Red, TransparentColor.Green, TransparentColor.Blue);
+            retVal.TransparentColor = new InteropColor(TransparentColor.Red, TransparentColor.Green, TransparentColor.Blue) { Alpha = TransparentColor.Alpha };
             return retVal;
         }
     }

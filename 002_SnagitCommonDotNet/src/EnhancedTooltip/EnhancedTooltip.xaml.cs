@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
@@ -81,7 +82,7 @@ public partial class EnhancedTooltip
                 "document.getElementById('webViewImageOuter').getBoundingClientRect().top");
         // A failed script or a missing element returns text that does not parse, so the reading is
         // skipped and polling continues.
-        if (double.TryParse(heightString, out double height))
+        if (double.TryParse(heightString, NumberStyles.Float, CultureInfo.InvariantCulture, out double height))
         {
             (this.DataContext as EnhancedTooltipVm)?.SetTooltipProperties(height);
 

@@ -7,7 +7,7 @@ using System.Windows.Media;
 using SnagitCommonDotNet.Localization;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNetRes;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using WPFCommonControls.ExtensionMethods;
 
 namespace SnagitCommonDotNet.EnhancedTooltip

@@ -114,7 +114,7 @@ namespace SnagitCommonDotNet.EnhancedTooltip
         public void SetTooltipProperties(double forcedHeight = 0)
         {
             var displayState = (EnhancedToolTipsDisplayState)RegistryConfig.GetValue(IntItem.EnhancedTooltipsDisplayState);
-            if (displayState == EnhancedToolTipsDisplayState.MediaAndText)
+            if (displayState == EnhancedToolTipsDisplayState.VideoAndText)
             {
                 ShowMediaContent = true;
                 FixedHeight = forcedHeight > 0 ? forcedHeight : 160;
