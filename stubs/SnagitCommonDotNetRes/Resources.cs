@@ -365,6 +365,7 @@ namespace SnagitCommonDotNetRes
         public static string TrialSetupCancelledTitle => nameof( TrialSetupCancelledTitle );
         public static string TrimText => nameof( TrimText );
         public static string TrimTextDescription => nameof( TrimTextDescription );
+        public static string UnableToDownloadAssetMsg => nameof( UnableToDownloadAssetMsg );
         public static string UnableToDownloadAssetTitle => nameof( UnableToDownloadAssetTitle );
         public static string UnableToStartAssetDownload => nameof( UnableToStartAssetDownload );
         public static string UnsavedImagePrompt => nameof( UnsavedImagePrompt );

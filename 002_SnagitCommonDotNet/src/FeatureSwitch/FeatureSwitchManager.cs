@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using SnagitCommonDotNetRes;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.FeatureSwitch
 {

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Security;
-using Microsoft.WindowsAPICodePack.Shell;
 
 namespace SnagitCommonDotNet.Outputs
 {

@@ -19,7 +19,6 @@ using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.MessageBoxes;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
-using ObsaDex.Logging;
 using Unity.Interception.Utilities;
 
 /// <summary>
@@ -223,7 +222,7 @@ internal class OutputInstaller : IOutputInstaller, IOutputInstallerInterop
 			result = messageBoxFactory.ShowContextualMessageBox(ContextualMessageBoxType.PluginNotSigned, msgBoxText);
 		}, true);
 
-		return result.MessageBoxResponse == MessageBoxResponse.Yes;
+		return result.MessageBoxResponse == MessageBoxResponse.Accept;
 	}
 
 	private void ProcessOutputInstall(string filePath, bool alwaysInstall, bool showUI)
@@ -268,7 +267,7 @@ internal class OutputInstaller : IOutputInstaller, IOutputInstallerInterop
 
 			if (showUI)
 			{
-				var messageBoxType = ex.PluginIsNewer ? MessageBoxType.NewerPlugin : MessageBoxType.OlderPlugin;
+				var messageBoxType = ex.PluginIsNewer ? MessageBoxType.IncompatiblePluginPluginIsNewer : MessageBoxType.IncompatiblePluginSnagitIsNewer;
 				messageBoxFactory.ShowMessageBox(messageBoxType, false);
 			}
 

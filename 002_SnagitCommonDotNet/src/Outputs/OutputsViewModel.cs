@@ -3,7 +3,7 @@ namespace SnagitCommonDotNet.Outputs
     using System.Collections.ObjectModel;
     using System.Diagnostics.CodeAnalysis;
 
-    using ObsaDex.DependencyInjection.Dependency;
+    using static ObsaDex.DependencyInjection.Dependency;
 
     using WPFCommonViewModel.Command;
     using WPFCommonViewModel.ViewModel;

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using Microsoft.WindowsAPICodePack.Taskbar;
+using SnagitCommonDotNet.Outputs.Resolver;
 using SnagitCommonDotNet.Outputs.Utilities;
 using SnagitCommonDotNet.ShareHistory;
 using SnagitCommonDotNet.Utilities;
@@ -19,7 +20,7 @@ using ObsaDex.Win32;
 
 namespace SnagitCommonDotNet.Outputs
 {
-    public class Outputter : IOutputter, IOutputListener, IDisposable
+    public class Outputter : IOutputter, IOutputterInterop, IOutputListener, IDisposable
     {
         private readonly IOutputController _outputController;
         private readonly SharingStateViewModel _sharingState;
@@ -30,6 +31,7 @@ namespace SnagitCommonDotNet.Outputs
         private readonly ITaskbarManager _taskbarManager;
         private readonly IObsaDexOutputUtils _tscOutputUtils;
         private readonly IPowerOptions _powerOptions;
+        private readonly IThreadSafeFeatureProvider _featureProvider;
 
         private CancellationTokenSource _cancellationTokenSource;
         private bool _shouldCleanupAfterOutput;
@@ -38,7 +40,7 @@ namespace SnagitCommonDotNet.Outputs
         public Outputter(IOutputController controller, SharingStateViewModel sharingState,
             IShareHistory shareHistory, IToaster toaster, IMessageBoxFactory messageBoxFactory,
             IFileAccessor fileAccessor, ITaskbarManager taskbarManager,
-            IObsaDexOutputUtils tscOutputUtils, IPowerOptions powerOptions)
+            IObsaDexOutputUtils tscOutputUtils, IPowerOptions powerOptions, IThreadSafeFeatureProvider featureProvider)
         {
             _outputController = controller;
             _sharingState = sharingState;
@@ -49,6 +51,7 @@ namespace SnagitCommonDotNet.Outputs
             _taskbarManager = taskbarManager;
             _tscOutputUtils = tscOutputUtils;
             _powerOptions = powerOptions;
+            _featureProvider = featureProvider;
         }
 
         public void Dispose()
@@ -77,6 +80,19 @@ namespace SnagitCommonDotNet.Outputs
                 CompleteOutput(docInfo);
 
                 _powerOptions.AllowSleep();
+            }
+        }
+
+        /// <summary>
+        /// The host names the output by its id; an unknown id outputs nothing.
+        /// </summary>
+        void IOutputterInterop.OutputAsync(string id, DocumentInfo docInfo)
+        {
+            var output = _featureProvider.GetModules<ObsaDexOutput>().FirstOrDefault(x =>
+                string.Equals(x.Id, id, StringComparison.OrdinalIgnoreCase));
+            if (output != null)
+            {
+                _ = OutputAsync(output, docInfo);
             }
         }
 

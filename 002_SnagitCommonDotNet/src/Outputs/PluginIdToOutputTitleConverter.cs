@@ -3,7 +3,7 @@ namespace SnagitCommonDotNet.Outputs
     using System;
     using System.Globalization;
 
-    using ObsaDex.DependencyInjection.Dependency;
+    using static ObsaDex.DependencyInjection.Dependency;
 
     using Unity;
     using System.Windows.Data;

@@ -7,7 +7,7 @@ namespace SnagitCommonDotNet.Outputs
 	/// <summary>
 	/// Gives plugins access to app state and behaviors.
 	/// </summary>
-	internal sealed class ProtocolContext : IProtocolContextInterop
+	internal sealed class ProtocolContext : IProtocolContext, IProtocolContextInterop
 	{
 		/// <summary>
 		/// This is the URL scheme that plugins can listen for activation events on. Snagit uses the 'equls' protocol

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using SnagitCommonDotNet.Utilities;
 using ObsaDex.CloudServices.Api;
-using ObsaDex.CloudServices.Api.Exceptions;
 using ObsaDex.CloudServices.Api.Models;
 using WPFCommonViewModel.ViewModel;
 

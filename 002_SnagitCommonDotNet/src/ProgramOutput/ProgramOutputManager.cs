@@ -124,7 +124,7 @@ namespace SnagitCommonDotNet.ProgramOutput
          // The dialog edits the freshly loaded collection in place, so the reload has to happen
          // before it is created.
          ReloadProgramOutputSettings();
-         if (ExtensionMethods.ShowDialog(new ManageProgramsWindow()
+         if (Utilities.ExtensionMethods.ShowDialog(new ManageProgramsWindow()
                 {DataContext = new ManageProgramsVm(ProgramOutputs)}, m_ParentWindowWrapper.Handle) == true)
          {
             SaveProgramOutputSettings();

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 using SnagitCommonDotNet.Redirect;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.Utilities
 {

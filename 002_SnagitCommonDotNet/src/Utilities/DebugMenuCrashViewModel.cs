@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using WPFCommonViewModel.Command;
 using WPFCommonViewModel.ViewModel;
 

@@ -18,14 +18,12 @@ using SnagitCommonDotNet.Utilities.MessageBoxes;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using SnagitCommonDotNet.VideoFromImages;
 using ObsaDex.CloudServices.Api.Clients.AssetService;
-using ObsaDex.CloudServices.Api.Config;
 using ObsaDex.DependencyInjection;
 using SystemInterface.IO;
 using SystemWrapper.IO;
 using Unity.Injection;
 using Unity.Lifetime;
 using ObsaDex.ExtensibilityFramework.Plugins;
-using ObsaDex.Logging;
 
 namespace SnagitCommonDotNet.Utilities
 {
@@ -76,7 +74,9 @@ namespace SnagitCommonDotNet.Utilities
             container.RegisterType<IFeatureResolver, FeatureResolver>( new ContainerControlledLifetimeManager() );
             container.RegisterType<IOutputUpdater, OutputUpdater>();
             container.RegisterType<IOutputDownloader, OutputDownloader>();
-            container.RegisterType<IOutputter, Outputter>( new ContainerControlledLifetimeManager() );
+            container.RegisterType<Outputter>( new ContainerControlledLifetimeManager() );
+            container.RegisterType<IOutputter, Outputter>();
+            container.RegisterType<IOutputterInterop, Outputter>();
 
             // The three parent-window registrations share one instance; removing the concrete
             // singleton line would make each interface resolve to a new wrapper.

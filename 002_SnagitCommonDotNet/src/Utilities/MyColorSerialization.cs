@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Media;
 using Newtonsoft.Json;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.Utilities
 {

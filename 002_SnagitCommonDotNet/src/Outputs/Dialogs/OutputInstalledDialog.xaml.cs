@@ -35,10 +35,10 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
 			if (promptForRestart)
 			{
 				// This will need to restart for the update to complete
-				Title = Resources.OutputUpdateWindowTitle;
-				WindowDescription.Text = Resources.OutputUpdateWindowDescription;
+				Title = SnagitCommonDotNetRes.Resources.OutputUpdateWindowTitle;
+				WindowDescription.Text = SnagitCommonDotNetRes.Resources.OutputUpdateWindowDescription;
 				RestartNowButton.Visibility = Visibility.Visible;
-				RestartLaterOkButton.Content = Resources.OutputUpdateRestartLater;
+				RestartLaterOkButton.Content = SnagitCommonDotNetRes.Resources.OutputUpdateRestartLater;
 				RestartNowButton.IsDefault = true;
 				// In both modes Escape triggers the second button, so dismissing the dialog means
 				// "later" or OK.
@@ -46,9 +46,9 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
 			}
 			else
 			{
-				Title = Resources.OutputInstalledWindowTitle;
+				Title = SnagitCommonDotNetRes.Resources.OutputInstalledWindowTitle;
 				RestartNowButton.Visibility = Visibility.Collapsed;
-				RestartLaterOkButton.Content = Resources.Ok;
+				RestartLaterOkButton.Content = SnagitCommonDotNetRes.Resources.Ok;
 				RestartLaterOkButton.IsDefault = true;
 				RestartLaterOkButton.IsCancel = true;
 			}

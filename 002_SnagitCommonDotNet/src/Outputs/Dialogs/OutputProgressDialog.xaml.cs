@@ -40,8 +40,8 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
 			InitializeComponent();
 
 			_canCancel = canCancel;
-			Title = string.Format(Resources.OutputProgressBarTitle, outputName);
-			ProgressBarBody.Text = string.Format(Resources.OutputProgressBarBody, outputName);
+			Title = string.Format(SnagitCommonDotNetRes.Resources.OutputProgressBarTitle, outputName);
+			ProgressBarBody.Text = string.Format(SnagitCommonDotNetRes.Resources.OutputProgressBarBody, outputName);
 			_cancelCallback = cancelAction;
 
 			CancelButton.Visibility = canCancel ? Visibility.Visible : Visibility.Collapsed;

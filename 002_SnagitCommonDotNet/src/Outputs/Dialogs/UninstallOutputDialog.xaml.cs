@@ -20,7 +20,7 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
 		{
 			this.InitializeComponent();
 
-			AreYouSureTextBlock.Text = string.Format(Resources.OptionsOutputsUninstallPrompt, outputName);
+			AreYouSureTextBlock.Text = string.Format(SnagitCommonDotNetRes.Resources.OptionsOutputsUninstallPrompt, outputName);
 		}
 
 		public ImageSource QuestionIcon

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.Outputs.Options
 {

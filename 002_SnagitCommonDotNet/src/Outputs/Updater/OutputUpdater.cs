@@ -173,7 +173,7 @@ namespace SnagitCommonDotNet.Outputs.Updater
                     // example 2.1 against 2.0, gives Available.
                     outputInfo.CurrentUpdateState = outputInfo.CurrentVersion < outputInfo.LatestAvailableVersion
                                                         ? UpdateState.Available
-                                                        : UpdateState.Idle;
+                                                        : UpdateState.None;
                     // A later entry with the same id overwrites the earlier URL.
                     this._idToUpdateUrlDictionary[outputManifestEntry.Id] = outputManifestEntry.PackageUrl;
                 }

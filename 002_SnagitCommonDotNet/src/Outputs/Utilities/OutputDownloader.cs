@@ -49,7 +49,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
 					string tempFile = Path.GetTempFileName();
 					File.WriteAllBytes(tempFile, outputData);
 
-					string cfxFile = Path.ChangeExtension(tempFile, Constants.OutputConstants.OutputPackageExtension);
+					string cfxFile = Path.ChangeExtension(tempFile, OutputInstaller.PackageExtension);
 					// File.Move throws if a file with the new extension already exists, and that
 					// exception is not caught here.
 					File.Move(tempFile, cfxFile);

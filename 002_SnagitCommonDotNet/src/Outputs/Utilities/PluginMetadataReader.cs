@@ -5,7 +5,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
     using System.IO;
     using System.Linq;
     using Mono.Cecil;
-    using ObsaDex.DependencyInjection.Dependency;
+    using static ObsaDex.DependencyInjection.Dependency;
     using ObsaDex.ExtensibilityFramework;
     using ObsaDex.ExtensibilityFramework.Plugins;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Controls;
 using SnagitCommonDotNet.Controls;
-using SnagitCommonDotNet.CrashReporting;
 using ObsaDex.DependencyInjection;
 using ObsaDex.Win32;
 using WPFCommonViewModel.Command;
@@ -56,13 +55,13 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
             }
         }
 
-        public void AddButton(string text, uint id, bool isCancel, bool isDefault)
+        public void AddButton(string text, uint id, bool isCancel = false, bool isDefault = false)
         {
             var button = SetupButtonVm(text, id, isCancel, isDefault);
             ViewModel.Buttons.Add(button);
         }
 
-        public void AddLeftButton(string text, uint id, bool isCancel, bool isDefault)
+        public void AddLeftButton(string text, uint id, bool isCancel = false, bool isDefault = false)
         {
             var button = SetupButtonVm(text, id, isCancel, isDefault);
             ViewModel.LeftButtons.Add(button);
