@@ -1,0 +1,4 @@
+using System.Windows;
+
+// Default styles of this assembly's controls are in Themes/Generic.xaml; there are no per-theme dictionaries.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
