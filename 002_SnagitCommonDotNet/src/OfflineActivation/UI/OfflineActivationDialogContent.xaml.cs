@@ -36,10 +36,10 @@ namespace SnagitCommonDotNet.OfflineActivation.UI
 
         private bool OnCancelShowDialog()
         {
-            // Returns true only when the user answers Cancel, which the view model treats as "stay
-            // in the dialog".
-            return messageBoxFactory.ShowMessageBox(MessageBoxType.LicenseOfflineActivationCancelConfirmation, false).MessageBoxResponse ==
-                   MessageBoxResponse.Cancel;
+            // Returns true unless the user answers Exit (the factory answers Accept), which the view
+            // model treats as "stay in the dialog".
+            return messageBoxFactory.ShowMessageBox(MessageBoxType.LicenseOfflineActivationCancelConfirmation, false).MessageBoxResponse !=
+                   MessageBoxResponse.Accept;
         }
 
         public OfflineActivationDialogResult ShowDialog(IntPtr owner)

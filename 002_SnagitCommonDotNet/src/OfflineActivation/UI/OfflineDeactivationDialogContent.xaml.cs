@@ -29,8 +29,8 @@ namespace SnagitCommonDotNet.OfflineActivation.UI
 
         private bool OnDeactivateShowDialog()
         {
-            // Only an explicit Yes allows the request code to be generated.
-            var dialogResult = messageBoxFactory.ShowMessageBox(MessageBoxType.LicenseDeactivationConfirmation, false).MessageBoxResponse == MessageBoxResponse.Yes;
+            // Only an explicit Deactivate (the factory answers Accept) allows the request code to be generated.
+            var dialogResult = messageBoxFactory.ShowMessageBox(MessageBoxType.LicenseDeactivationConfirmation, false).MessageBoxResponse == MessageBoxResponse.Accept;
             return dialogResult;
         }
 

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using SnagitCommonDotNet.OfflineActivation.ReusableDialog.DataTypes;
 using SnagitCommonDotNet.Utilities;
-using SnagitCommonDotNet.Utilities.Commands;
 
 namespace SnagitCommonDotNet.OfflineActivation.ViewModels
 {
