@@ -54,7 +54,7 @@ namespace SnagitCommonDotNet.OfflineActivation.ViewModels
 
         protected override void SecondaryButtonHandler()
         {
-            // True from the confirmation means the user chose Cancel on the "really cancel?"
+            // True from the confirmation means the user did not choose Exit on the "really cancel?"
             // prompt, so the dialog stays open and the base handler is skipped.
             if (confirmCancellation())
             {

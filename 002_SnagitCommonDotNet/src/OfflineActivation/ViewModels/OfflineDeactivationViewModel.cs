@@ -54,7 +54,7 @@ namespace SnagitCommonDotNet.OfflineActivation.ViewModels
 
         private void GenerateDeactivationCertificate()
         {
-            // The provider is called only after a Yes answer; declining leaves any earlier request
+            // The provider is called only after a Deactivate answer; declining leaves any earlier request
             // code unchanged.
             if(confirmDeactivation())
             {
