@@ -77,7 +77,7 @@ public class IdentitySignInContext : IIdentitySignInContextInterop
     {
         bool isTrialMode = !isRegistered;
 
-        var questions = SurveyLoader.LoadSurveys(isTrialMode);
+        var questions = SurveyLoader.LoadSurveys(SurveyFileName, isTrialMode);
 
         if (ShouldShowSurvey(questions, isTrialMode) == false)
         {
@@ -119,7 +119,7 @@ public class IdentitySignInContext : IIdentitySignInContextInterop
 
         if (questions == null)
         {
-            questions = SurveyLoader.LoadSurveys(isTrialMode);
+            questions = SurveyLoader.LoadSurveys(SurveyFileName, isTrialMode);
         }
 
         ISurveyPersistence surveyPersistence = SurveyPersistence;
@@ -176,4 +176,9 @@ public class IdentitySignInContext : IIdentitySignInContextInterop
     private readonly ISurveyLoader _surveyLoader;
     private readonly IRegistryConfig _registryConfig;
     private bool _isSurveyInProgress;
+
+    /// <summary>
+    /// The survey set shipped in the "resources" folder next to this assembly.
+    /// </summary>
+    private const string SurveyFileName = "surveys.json";
 }

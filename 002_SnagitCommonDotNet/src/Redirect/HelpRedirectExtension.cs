@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Markup;
 using SnagitCommonDotNet.Registry;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using ObsaDex.Logging;
 using WPFCommonViewModel.Command;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Markup;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using ObsaDex.Logging;
 using WPFCommonViewModel.Command;
 

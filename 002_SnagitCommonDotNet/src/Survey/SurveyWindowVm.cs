@@ -158,9 +158,10 @@ namespace SnagitCommonDotNet.Survey
             if (TrialMode && (surveyIncomplete || cancelingOrSkipping) && !requestClose)
             {
                 // Answering Yes keeps the dialog open. Any other answer lets it close and records
-                // that the trial questionnaire was refused.
+                // that the trial questionnaire was refused. The factory answers Accept for the
+                // complete-setup button (it never answers Yes).
                 var result = (messageBoxFactory as IMessageBoxFactoryInterop).ShowMessageBox(MessageBoxType.TrialSetupCancelled, false);
-                if (result.MessageBoxResponse == MessageBoxResponse.Yes)
+                if (result.MessageBoxResponse == MessageBoxResponse.Accept)
                 {
                     e.Cancel = true;
                 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.ObsaDexServerEnvironment;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.Web
 {

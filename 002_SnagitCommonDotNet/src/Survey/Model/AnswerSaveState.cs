@@ -14,6 +14,10 @@ namespace SnagitCommonDotNet.Survey.Model
         SavedLocally    = 1,
         SavedToUserAnalytics = 2,
         /// <summary>
+        /// Tracked in analytics but not to be posted to the web API (SendToApiServer is false).
+        /// </summary>
+        SkippedToUserAnalytics = 3,
+        /// <summary>
         /// Complete is 10, leaving gaps after the intermediate states; persisted values depend on
         /// these numbers.
         /// </summary>

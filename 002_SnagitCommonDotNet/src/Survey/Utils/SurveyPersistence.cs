@@ -89,13 +89,16 @@ namespace SnagitCommonDotNet.Survey.Utils
       private bool SaveAnswerLocally(SurveyAnswer answer)
       {
          AnswerSaveState state = AnswerSaveState.SavedLocally;
+         // The state is set before the write so the stored answer carries it; set after, the file
+         // kept Undefined.
+         answer.SaveState = state;
          var localSave = mLocalSettings.SaveAnswer(answer);
          if (localSave)
          {
-            answer.SaveState = state;
             return true;
          }
 
+         answer.SaveState = AnswerSaveState.Undefined;
          return false;
       }
 
