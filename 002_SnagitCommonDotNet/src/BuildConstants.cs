@@ -1,13 +1,10 @@
-namespace SnagitCommonDotNet
+/// <summary>
+/// Build strings taken from the version constants.
+/// </summary>
+internal static class BuildConstants
 {
     /// <summary>
-    /// Build numbers as sent to web pages; the values come from SnagitVersionConstants.
+    /// The full internal version, e.g. "22.1.0.20078".
     /// </summary>
-    public static class BuildConstants
-    {
-        /// <summary>
-        /// The full version with build number, e.g. "22.1.0.20078".
-        /// </summary>
-        public const string VersionNumberInternal_Str = SnagitVersionConstants.CurrVersion;
-    }
+    public const string VersionNumberInternal_Str = SnagitVersionConstants.CurrVersion;
 }
