@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Reflection;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using ObsaDex.CloudServices.Api;
 using ObsaDex.CloudServices.Api.Apis;
 using ObsaDex.CloudServices.Api.Apis.Assessment;
@@ -25,12 +27,15 @@ namespace Example {
   /// command: --url (or CLOUD_BASE_URL), --client and --secret (or CLOUD_CLIENT_ID and
   /// CLOUD_CLIENT_SECRET) for the client-credentials token; the client id is the caller's user id.
   /// </summary>
-  public static class Program {
+  public static partial class Program {
     private const string Usage = "usage: Example.exe [--url <base>] [--client <id>] [--secret <secret>] <command> [arguments]\n"
       + "commands: upload <file> | file <id> | copy <id> | chown <id> <newOwner> | delete <id> | metadata <id> [<name> <value>]\n"
       + "  | thumbnail <id> [<fileName>] | collections [<name> <title> <description>] | assets <collection> [<name> <content>]\n"
       + "  | present [<fileId>] | profile <obsaDexId> [<key>=<value> ...] | survey <surveyId> <product> [<question> <answer>]\n"
-      + "  | assessment <title> [<newOwnerOfCopy>]";
+      + "  | assessment <title> [<newOwnerOfCopy>]\n"
+      + "desktop-library commands (no --url): registry <item> [<value>] | environment <redirectTarget> [Dev|Stage|Live]\n"
+      + "  | features [<feature>=on|off ...] | url <url> | plugins <folder> [<protocolString> [<user>]] | manifest <url>\n"
+      + "  | surveys <culture> trial|paid [<surveyId> <answer>|skip] | effect <effectType> [<setting>=<value> ...] | languages [<culture>]";
 
     private static string _url;
     private static string _clientId;
@@ -48,6 +53,9 @@ namespace Example {
         return at >= 0 ? args[at + 1] : Environment.GetEnvironmentVariable(variable);
       }
       var rest = args.Skip(options).ToArray();
+      if (rest.Length > 0 && HostCommands.Contains(rest[0])) {
+        return await TryAsync(rest[0], () => RunHostAsync(rest[0], rest.Skip(1).ToArray()));
+      }
       _url = Option("url", "CLOUD_BASE_URL");
       _clientId = Option("client", "CLOUD_CLIENT_ID") ?? "example";
       _secret = Option("secret", "CLOUD_CLIENT_SECRET") ?? "example-secret";
@@ -59,18 +67,26 @@ namespace Example {
 
       using (_http = new HttpClient()) {
         _tokens = new ClientCredentialAccessTokenProvider(new AccessTokenRequestConfig(_clientId, _secret, _url, null, null), _http);
-        try {
-          if (!await RunAsync(rest[0], rest.Skip(1).ToArray())) {
-            Console.Error.WriteLine(Usage);
-            return 2;
-          }
-          return 0;
+        return await TryAsync(rest[0], () => RunAsync(rest[0], rest.Skip(1).ToArray()));
+      }
+    }
+
+    /// <summary>
+    /// Runs a command: 0 when done, 2 (with the usage) for an unknown command, 1 when it failed.
+    /// </summary>
+    private static async Task<int> TryAsync(string command, Func<Task<bool>> run) {
+      try {
+        if (!await run()) {
+          Console.Error.WriteLine(Usage);
+          return 2;
         }
-        catch (Exception e) {
-          var message = e is IndexOutOfRangeException ? "missing argument (run without a command for the usage)" : e.GetType().Name + ": " + e.Message;
-          Console.Error.WriteLine($"{rest[0]} failed: {string.Join(" ", message.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))}");
-          return 1;
-        }
+        return 0;
+      }
+      catch (Exception e) {
+        e = e is TargetInvocationException ? e.InnerException : e;
+        var message = e is IndexOutOfRangeException ? "missing argument (run without a command for the usage)" : e.GetType().Name + ": " + e.Message;
+        Console.Error.WriteLine($"{command} failed: {string.Join(" ", message.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))}");
+        return 1;
       }
     }
 
@@ -212,6 +228,6 @@ namespace Example {
       _http.ExecuteRequestAsync(new Uri(new Uri(_url), path), HttpMethod.Post, body, _tokens);
 
     private static void Show(string label, object value) =>
-      Console.WriteLine(label + ": " + (value as string ?? JsonConvert.SerializeObject(value, Formatting.Indented)));
+      Console.WriteLine(label + ": " + (value as string ?? JsonConvert.SerializeObject(value, Formatting.Indented, new VersionConverter())));
   }
 }

@@ -26,7 +26,6 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
         /// Attributes are passed as raw flag bits to set and clear in one call.
         /// </summary>
         bool EditAttributesOfFolder(string path, uint attributesToAdd, uint attributesToRemove);
-        BitmapSource GetIcon(string path);
         IEnumerable<IFileInfo> GetFileInfo(string directoryPath);
         IEnumerable<string> GetDirectories(string path);
         /// <summary>

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Windows;
-using System.Windows.Interop;
-using System.Windows.Media.Imaging;
 
 namespace SnagitCommonDotNet.Utilities.Wrappers
 {
@@ -102,22 +98,6 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
                 var info = new DirectoryInfo( path );
                 info.Attributes = (FileAttributes)( ( (uint)info.Attributes | attributesToAdd ) & ~attributesToRemove );
             } );
-        }
-
-        /// <summary>
-        /// The icon the shell shows for the file, or null when there is none.
-        /// </summary>
-        public BitmapSource GetIcon( string path )
-        {
-            if( !File.Exists( path ) )
-            {
-                return null;
-            }
-
-            using( var icon = Icon.ExtractAssociatedIcon( path ) )
-            {
-                return icon == null ? null : Imaging.CreateBitmapSourceFromHIcon( icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions() );
-            }
         }
 
         public IEnumerable<IFileInfo> GetFileInfo( string directoryPath )
