@@ -9,36 +9,16 @@ namespace WPFCommonViewModel.Command
     /// CanExecuteChanged follows WPF's requery; CommandManager is named only in its accessors,
     /// so the WPF assemblies load only when something subscribes.
     /// </summary>
-    public class RelayCommand : ICommand
+    public class RelayCommand : RelayCommand<object>
     {
-        private readonly Action m_execute;
-        private readonly Func<bool> m_canExecute;
-
         public RelayCommand(Action execute, Func<bool> canExecute = null)
+            : base(_ => execute(), canExecute == null ? (Func<object, bool>)null : _ => canExecute())
         {
-            m_execute = execute;
-            m_canExecute = canExecute;
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add { CommandManager.RequerySuggested += value; }
-            remove { CommandManager.RequerySuggested -= value; }
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return m_canExecute == null || m_canExecute();
-        }
-
-        public void Execute(object parameter)
-        {
-            m_execute();
         }
     }
 
     /// <summary>
-    /// As <see cref="RelayCommand"/>, with the command parameter passed to both delegates.
+    /// The command parameter is passed to both delegates; <see cref="RelayCommand"/> ignores it.
     /// </summary>
     public class RelayCommand<T> : ICommand
     {

@@ -69,7 +69,10 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
             return new FileStream( filePath, mode );
         }
 
-        private static bool Try( Action action )
+        /// <summary>
+        /// Runs the action and tells whether it finished without an exception.
+        /// </summary>
+        internal static bool Try( Action action )
         {
             try
             {

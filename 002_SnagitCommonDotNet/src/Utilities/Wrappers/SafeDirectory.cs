@@ -13,7 +13,7 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
     {
         public bool Move( string source, string destination )
         {
-            return Try( () => System.IO.Directory.Move( source, destination ) );
+            return FileAccessor.Try( () => System.IO.Directory.Move( source, destination ) );
         }
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
         /// </summary>
         public bool Copy( string source, string destination )
         {
-            return Try( () =>
+            return FileAccessor.Try( () =>
             {
                 System.IO.Directory.CreateDirectory( destination );
                 foreach( var dir in System.IO.Directory.GetDirectories( source, "*", SearchOption.AllDirectories ) )
@@ -38,12 +38,12 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
 
         public bool CreateDirectoryIfItDoesntExist( string directoryPath )
         {
-            return Try( () => System.IO.Directory.CreateDirectory( directoryPath ) );
+            return FileAccessor.Try( () => System.IO.Directory.CreateDirectory( directoryPath ) );
         }
 
         public bool DeleteIfExists( string directoryPath )
         {
-            return Try( () =>
+            return FileAccessor.Try( () =>
             {
                 if( System.IO.Directory.Exists( directoryPath ) )
                 {
@@ -54,7 +54,7 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
 
         public void DeleteIfEmpty( string directoryPath )
         {
-            Try( () =>
+            FileAccessor.Try( () =>
             {
                 if( System.IO.Directory.Exists( directoryPath ) && !System.IO.Directory.EnumerateFileSystemEntries( directoryPath ).Any() )
                 {
@@ -78,7 +78,7 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
         /// </summary>
         public bool CanWriteToDirectory( string directoryPath )
         {
-            return Try( () =>
+            return FileAccessor.Try( () =>
             {
                 var probe = Path.Combine( directoryPath, Path.GetRandomFileName() );
                 File.WriteAllText( probe, string.Empty );
@@ -93,7 +93,7 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
 
         public bool EditAttributesOfFolder( string path, uint attributesToAdd, uint attributesToRemove )
         {
-            return Try( () =>
+            return FileAccessor.Try( () =>
             {
                 var info = new DirectoryInfo( path );
                 info.Attributes = (FileAttributes)( ( (uint)info.Attributes | attributesToAdd ) & ~attributesToRemove );
@@ -115,19 +115,6 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
         public IEnumerable<string> GetFiles( string path, string searchPattern = "*", SearchOption searchOption = SearchOption.TopDirectoryOnly )
         {
             return Exists( path ) ? System.IO.Directory.GetFiles( path, searchPattern, searchOption ) : new string[0];
-        }
-
-        private static bool Try( Action action )
-        {
-            try
-            {
-                action();
-                return true;
-            }
-            catch( Exception )
-            {
-                return false;
-            }
         }
 
         private sealed class FileInfoWrapper : IFileInfo
