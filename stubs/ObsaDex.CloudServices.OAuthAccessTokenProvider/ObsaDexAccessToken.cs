@@ -2,40 +2,43 @@
 using System;
 using Newtonsoft.Json;
 
-namespace ObsaDex.CloudServices.OAuthAccessTokenProvider {
-  /// <summary>
-  /// A full token as the token endpoint answers it, plus the account details the caller keeps with it.
-  /// </summary>
-  public class ObsaDexAccessToken : ObsaDexPublicClientSafeAccessToken {
-    [JsonIgnore]
-    public DateTime CreationTime { get; set; }
-
+namespace ObsaDex.CloudServices.OAuthAccessTokenProvider
+{
     /// <summary>
-    /// Lifetime in seconds, counted from CreationTime.
+    /// A full token as the token endpoint answers it, plus the account details the caller keeps with it.
     /// </summary>
-    [JsonProperty("expires_in")]
-    public int ExpiresIn { get; set; }
+    public class ObsaDexAccessToken : ObsaDexPublicClientSafeAccessToken
+    {
+        [JsonIgnore]
+        public DateTime CreationTime { get; set; }
 
-    [JsonProperty("refresh_token")]
-    public string RefreshToken { get; set; }
+        /// <summary>
+        /// Lifetime in seconds, counted from CreationTime.
+        /// </summary>
+        [JsonProperty("expires_in")]
+        public int ExpiresIn { get; set; }
 
-    [JsonProperty("scope")]
-    public string Scope { get; set; }
+        [JsonProperty("refresh_token")]
+        public string RefreshToken { get; set; }
 
-    [JsonIgnore]
-    public string DisplayName { get; set; }
+        [JsonProperty("scope")]
+        public string Scope { get; set; }
 
-    [JsonIgnore]
-    public string EmailAddress { get; set; }
+        [JsonIgnore]
+        public string DisplayName { get; set; }
 
-    [JsonIgnore]
-    public string IsActivated { get; set; }
+        [JsonIgnore]
+        public string EmailAddress { get; set; }
 
-    [JsonIgnore]
-    public string ObsadexId { get; set; }
+        [JsonIgnore]
+        public string IsActivated { get; set; }
 
-    public bool IsExpired() {
-      return DateTime.Now >= CreationTime.AddSeconds(ExpiresIn);
+        [JsonIgnore]
+        public string ObsadexId { get; set; }
+
+        public bool IsExpired()
+        {
+            return DateTime.Now >= CreationTime.AddSeconds(ExpiresIn);
+        }
     }
-  }
 }

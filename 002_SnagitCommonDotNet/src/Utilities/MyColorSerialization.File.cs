@@ -1,7 +1,7 @@
 namespace SnagitCommonDotNet.Utilities
 {
-    public partial class MyColorSerialization
-    {
-        private const string MyColorsFileName = "MyColors.json";
-    }
+	public partial class MyColorSerialization
+	{
+		private const string MyColorsFileName = "MyColors.json";
+	}
 }

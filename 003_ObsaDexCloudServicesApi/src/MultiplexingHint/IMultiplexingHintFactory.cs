@@ -1,8 +1,10 @@
-namespace ObsaDex.CloudServices.Api.MultiplexingHint {
-  /// <summary>
-  /// Parses a multiplexing hint from its header value.
-  /// </summary>
-  public interface IMultiplexingHintFactory {
-    IMultiplexingHint CreateFromHeaderValue(string headerValue);
-  }
+namespace ObsaDex.CloudServices.Api.MultiplexingHint
+{
+	/// <summary>
+	/// Parses a multiplexing hint from its header value.
+	/// </summary>
+	public interface IMultiplexingHintFactory
+	{
+		IMultiplexingHint CreateFromHeaderValue(string headerValue);
+	}
 }

@@ -1,10 +1,12 @@
-namespace ObsaDex.CloudServices.Api.Apis.Assessment {
-  /// <summary>
-  /// Kind of an assessment question. Sent by name.
-  /// </summary>
-  public enum QuestionType {
-    MultipleChoice,
-    TrueFalse,
-    ShortAnswer
-  }
+namespace ObsaDex.CloudServices.Api.Apis.Assessment
+{
+	/// <summary>
+	/// Kind of an assessment question. Sent by name.
+	/// </summary>
+	public enum QuestionType
+	{
+		MultipleChoice,
+		TrueFalse,
+		ShortAnswer
+	}
 }

@@ -2,17 +2,19 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ObsaDex.CloudServices.Api.Apis.Presentation.Model;
 
-namespace ObsaDex.CloudServices.Api.Apis.Presentation {
-  /// <summary>
-  /// Manages the members and media of a group.
-  /// </summary>
-  public interface IGroupApi {
-    Task<List<GroupMember>> GetGroupMembersAsync(string groupId);
+namespace ObsaDex.CloudServices.Api.Apis.Presentation
+{
+	/// <summary>
+	/// Manages the members and media of a group.
+	/// </summary>
+	public interface IGroupApi
+	{
+		Task<List<GroupMember>> GetGroupMembersAsync(string groupId);
 
-    Task AddMediaToGroupAsync(string hash, string groupId);
+		Task AddMediaToGroupAsync(string hash, string groupId);
 
-    Task RemoveMediaFromGroupAsync(string hash, string groupId);
+		Task RemoveMediaFromGroupAsync(string hash, string groupId);
 
-    Task AddMemberToGroupAsync(string memberEmail, string role, string groupId);
-  }
+		Task AddMemberToGroupAsync(string memberEmail, string role, string groupId);
+	}
 }

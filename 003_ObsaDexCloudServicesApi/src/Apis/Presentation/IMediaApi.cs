@@ -1,17 +1,19 @@
 using System.Threading.Tasks;
 using ObsaDex.CloudServices.Api.Apis.Presentation.Model;
 
-namespace ObsaDex.CloudServices.Api.Apis.Presentation {
-  /// <summary>
-  /// Creates, reads, completes and deletes published media.
-  /// </summary>
-  public interface IMediaApi {
-    Task<BaseMediaDto> CreateAsync(CreateMediaRequest createMediaRequest);
+namespace ObsaDex.CloudServices.Api.Apis.Presentation
+{
+	/// <summary>
+	/// Creates, reads, completes and deletes published media.
+	/// </summary>
+	public interface IMediaApi
+	{
+		Task<BaseMediaDto> CreateAsync(CreateMediaRequest createMediaRequest);
 
-    Task<BaseMediaDto> GetAsync(string hash);
+		Task<BaseMediaDto> GetAsync(string hash);
 
-    Task CompleteAsync(string hash, CompleteMediaRequest completeMediaRequest);
+		Task CompleteAsync(string hash, CompleteMediaRequest completeMediaRequest);
 
-    Task DeleteAsync(string hash);
-  }
+		Task DeleteAsync(string hash);
+	}
 }

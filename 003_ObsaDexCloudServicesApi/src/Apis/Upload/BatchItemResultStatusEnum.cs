@@ -1,10 +1,12 @@
-namespace ObsaDex.CloudServices.Api.Apis.Upload {
-  /// <summary>
-  /// Outcome of one item in a batch request; only Ok items carry a result.
-  /// </summary>
-  public enum BatchItemResultStatusEnum {
-    Ok,
-    NotFound,
-    Error
-  }
+namespace ObsaDex.CloudServices.Api.Apis.Upload
+{
+	/// <summary>
+	/// Outcome of one item in a batch request; only Ok items carry a result.
+	/// </summary>
+	public enum BatchItemResultStatusEnum
+	{
+		Ok,
+		NotFound,
+		Error
+	}
 }

@@ -3,15 +3,17 @@ using System.Threading.Tasks;
 using ObsaDex.CloudServices.Api.Apis.Profile;
 using ObsaDex.CloudServices.Api.Models;
 
-namespace ObsaDex.CloudServices.Api.Clients.Account {
-  /// <summary>
-  /// Reads account users from their profile records.
-  /// </summary>
-  public interface IAccountClient {
-    IProfileApi ProfileApi { get; set; }
+namespace ObsaDex.CloudServices.Api.Clients.Account
+{
+	/// <summary>
+	/// Reads account users from their profile records.
+	/// </summary>
+	public interface IAccountClient
+	{
+		IProfileApi ProfileApi { get; set; }
 
-    HttpClient HttpClient { get; set; }
+		HttpClient HttpClient { get; set; }
 
-    Task<ObsaDexUser> GetUserForObsaDexIdAsync(string obsaDexId);
-  }
+		Task<ObsaDexUser> GetUserForObsaDexIdAsync(string obsaDexId);
+	}
 }
