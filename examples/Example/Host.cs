@@ -36,6 +36,10 @@ namespace Example
 
         private static T Resolve<T>() => Dependency.DependencyContainer.Resolve<T>();
 
+        // Commands take an enum's names only; Enum.Parse would also take any number.
+        private static T Named<T>(string name, StringComparison comparison = StringComparison.Ordinal) =>
+            (T)Enum.Parse(typeof(T), Enum.GetNames(typeof(T)).FirstOrDefault(n => n.Equals(name, comparison)) ?? throw new ArgumentException($"no {typeof(T).Name} {name}"));
+
         private static async Task<bool> RunHostAsync(string command, string[] a)
         {
             var host = new Host();
@@ -73,7 +77,7 @@ namespace Example
                     Show("environment", environments.GetServerEnvironment().ToString());
                     if (a.Length > 1)
                     {
-                        environments.SetServerEnvironment((ServerEnvironment)Enum.Parse(typeof(ServerEnvironment), a[1], true));
+                        environments.SetServerEnvironment(Named<ServerEnvironment>(a[1], StringComparison.OrdinalIgnoreCase));
                         Show("switched to", environments.GetServerEnvironment().ToString());
                     }
                     Show("redirect", Resolve<IRedirectUrl>().FromTarget(a[0])?.AbsoluteUri ?? "none for a blank target");
@@ -82,7 +86,7 @@ namespace Example
                     var switches = FeatureSwitchManager.Instance();
                     foreach (var pair in a.Select(s => s.Split('=')))
                     {
-                        switches.SetFeatureSwitchEnabled((SwitchedFeature)Enum.Parse(typeof(SwitchedFeature), pair[0]), pair.Length > 1 && pair[1] == "on");
+                        switches.SetFeatureSwitchEnabled(Named<SwitchedFeature>(pair[0]), pair.Length > 1 && pair[1] == "on");
                     }
                     Show("features", Enum.GetValues(typeof(SwitchedFeature)).Cast<SwitchedFeature>()
                         .ToDictionary(f => $"{f} ({f.GetFeatureName()}{(f.GetRestartRequired() ? ", needs a restart" : "")})", switches.IsFeatureEnabled));
@@ -140,7 +144,7 @@ namespace Example
                     }
                     break;
                 case "effect":
-                    Enum.Parse(typeof(EffectType), a[0]);
+                    Named<EffectType>(a[0]);
                     var settings = (EffectSettings)Activator.CreateInstance(typeof(EffectSettings).Assembly.GetType(typeof(EffectSettings).FullName + a[0].Substring(6)) ?? typeof(EffectSettings));
                     foreach (var pair in a.Skip(1).Select(s => s.Split('=')))
                     {
