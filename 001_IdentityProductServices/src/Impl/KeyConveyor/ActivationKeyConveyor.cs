@@ -83,7 +83,7 @@ namespace Identity.Product.Services.Impl.KeyConveyor
 
 			Log.Info($"userKeys.Count={userKeys.Count}.");
 			// Each key is converted before filtering. A key passes only when its ProductId equals
-			// the ProductId of the user's current license.
+			// the ProductId of the name of the ProductData passed to Init().
 			ret.AddRange(userKeys.Select(ProductKeyToLicense).Where(PassesFilter));
 
 			return ret;
@@ -126,7 +126,7 @@ namespace Identity.Product.Services.Impl.KeyConveyor
 		{
 			Log.Info($"product.Name={product.Name} product.Version={product.Version}.");
 			Log.Info($"license={license.ProductId} {license.ProductVersion}.");
-			return userProfile.License.ProductId == license.ProductId;
+			return GetProductId(product.Name) == license.ProductId;
 		}
 
 		/// <summary>

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Microsoft.Rest;
 using ObsaDex.CloudServices.Api;
 using ObsaDex.CloudServices.Api.SystemExtensions;
 using ObsaDex.CloudServices.OAuthAccessTokenProvider;
@@ -28,9 +30,17 @@ namespace Identity.Product.Services.Impl.ServerAccess.Profile
         public async Task<SurveyControllerResponseModel> SurveyAsync(string surveyId, string obsaDexId, string productName)
         {
             var uri = new Uri(new Uri(BaseUrl), "surveys/" + surveyId + "/users/" + obsaDexId).AddQueryString("product", productName);
-            using (var response = await _httpClient.ExecuteRequestAsync<SurveyControllerResponseModel>(uri, HttpMethod.Get, null, _configuration.AccessTokenProvider).ConfigureAwait(false))
+            try
             {
-                return response.Body;
+                using (var response = await _httpClient.ExecuteRequestAsync<SurveyControllerResponseModel>(uri, HttpMethod.Get, null, _configuration.AccessTokenProvider).ConfigureAwait(false))
+                {
+                    return response.Body;
+                }
+            }
+            catch (HttpOperationException e) when (e.Response.StatusCode == HttpStatusCode.NotFound)
+            {
+                // A missing record means no answers yet: the asked survey id with no responses.
+                return new SurveyControllerResponseModel { SurveyId = surveyId, SurveyResponses = new List<SurveyResponseModel>() };
             }
         }
 
