@@ -21,7 +21,7 @@ namespace Identity.Tests
                 var tokens = OAuthObjectFactory.AccessTokenProvider(signedIn.AccessToken, new OAuth2Credentials(), http);
                 var profileApi = new ProfileApi(new ProfileApiConfiguration(tokens), http) { BaseUrl = cloud.BaseUrl };
 
-                var survey = await profileApi.SurveyAsync("trial-teardown", "user-1", "Snagit");
+                var survey = await profileApi.SurveyAsync("trial-teardown", "user-1", "product");
 
                 Assert.Equal("trial-teardown", survey.SurveyId);
                 Assert.Empty(survey.SurveyResponses);
