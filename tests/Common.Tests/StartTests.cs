@@ -200,7 +200,7 @@ namespace Common.Tests
             var languages = Resolve<ISupportedLanguageProvider>();
 
             Assert.Equal( new[] { "en-US", "de-DE", "es-ES", "fr-FR", "ja-JP", "zh-CN" }, languages.GetSupportedLanguages().Select( c => c.Name ) );
-            Assert.Equal( new[] { "enu", "deu", "esp", "fra", "jpn", "" }, new[] { "en", "de", "es", "fr", "ja", "ko" }.Select( languages.GetTwoToThreeLetterCodeMapping ) );
+            Assert.Equal( new[] { "enu", "deu", "esp", "fra", "jpn", "chs", "" }, new[] { "en", "de", "es", "fr", "ja", "zh", "ko" }.Select( languages.GetTwoToThreeLetterCodeMapping ) );
         }
 
         [Fact]
@@ -243,7 +243,7 @@ namespace Common.Tests
         [Fact]
         public async Task ManifestFromTheHostsUrlKeepsGoodEntriesAndSkipsBadOnes()
         {
-            const string manifest = "<root>" +
+            const string manifest = "<?xml version=\"1.0\"?><root>" +
                 "<output id=\"com.test.good\"><version>2.1</version><architectureVersion>1.0</architectureVersion><packageUrl>https://host/p.tscplugin</packageUrl></output>" +
                 "<output id=\"com.test.bad\"><version>two</version><architectureVersion>1.0</architectureVersion><packageUrl>https://host/q</packageUrl></output>" +
                 "</root>";

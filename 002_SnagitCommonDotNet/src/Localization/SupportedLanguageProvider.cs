@@ -19,8 +19,7 @@ namespace SnagitCommonDotNet.Localization
         private string[] supportedLanguageCodes;
 
         /// <summary>
-        /// Keys are mostly two-letter codes, but Chinese uses "zh-CN", so callers must pass that
-        /// full code to get "chs".
+        /// Keys are two-letter codes, as callers pass them; Chinese "zh" gets "chs".
         /// </summary>
         public readonly Dictionary<string, string> TwoLetterISOLanguageMapToSnagitThreeLetterCode = new Dictionary<string, string>
         {
@@ -29,7 +28,7 @@ namespace SnagitCommonDotNet.Localization
             {"es", "esp" },
             {"fr", "fra" },
             {"ja", "jpn" },
-            {"zh-CN", "chs" }
+            {"zh", "chs" }
         };
 
         public SupportedLanguageProvider(

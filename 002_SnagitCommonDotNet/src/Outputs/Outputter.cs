@@ -111,6 +111,7 @@ namespace SnagitCommonDotNet.Outputs
                 var fileMetaData = CreateFileMetadata(docInfo);
                 var icon = _tscOutputUtils.GetIconForOutput(output);
                 _sharingState.ActiveOutputIcon = icon;
+                _sharingState.VideoDocumentBeingOutput = docInfo.IsVideo ? docInfo.FilePath : null;
 
                 StartOutputInProgress(output.CanReportProgress, output.CanCancel);
                 _outputController.TrackOutput(output.PluginId);
@@ -318,6 +319,7 @@ namespace SnagitCommonDotNet.Outputs
             }
 
             _sharingState.OutputInProgress = false;
+            _sharingState.VideoDocumentBeingOutput = null;
 
             if (_taskbarManager.GetIsPlatformSupported())
             {

@@ -33,8 +33,8 @@ namespace SnagitCommonDotNet.Outputs.Utilities
         {
             var entries = new List<OutputManifestEntry>();
 
-            // Each child of the document's first node is treated as one plugin entry.
-            foreach (XmlNode node in this._xmlDocument.FirstChild.ChildNodes)
+            // Each child of the document's root element is treated as one plugin entry.
+            foreach (XmlNode node in this._xmlDocument.DocumentElement.ChildNodes)
             {
                 // A missing id attribute, a missing element, or a version that Version.Parse
                 // rejects (it needs two to four numeric parts, for example "2.1") throws. That
