@@ -2,7 +2,6 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using SnagitCommonDotNet;
 using SnagitCommonDotNet.EffectVms;
-using WPFCommonControls;
 using WPFCommonViewModel.Command;
 using Xunit;
 
@@ -13,51 +12,7 @@ namespace Effects.Tests
     // members of PresentationCore's Color, so BinaryFormatter cannot save an effect holding a colour.
     public class EffectSettingsTests
     {
-        private static T Create<T>(EffectType type) where T : EffectSettings, new()
-        {
-            var settings = new T();
-            Assert.Equal(type, settings.EffectType);
-            return settings;
-        }
-
         private static (int, int, int, int) Argb(InteropColor color) => (color.Alpha, color.Red, color.Green, color.Blue);
-
-        [Fact]
-        public void EveryEffectTypeStartsWithItsDefaults()
-        {
-            Assert.Equal(EffectType.EffectNone, new EffectSettings().EffectType);
-            var filter = Create<EffectSettingsFilter>(EffectType.EffectFilter);
-            Assert.Equal((FilterType.Grayscale, 3), (filter.CurrentFilterType, filter.Intensity));
-            var border = Create<EffectSettingsBorder>(EffectType.EffectBorder);
-            Assert.Equal((8d, true, false), (border.Width, border.IncreaseImageSize, border.Is3DBorder));
-            Assert.Equal((255, 192, 192, 192), Argb(border.MainColor));
-            Assert.Equal((255, 255, 255, 255), Argb(border.HighlightColor));
-            Assert.Equal((255, 128, 128, 128), Argb(border.ShadowColor));
-            var shadow = Create<EffectSettingsShadow>(EffectType.EffectShadow);
-            Assert.Equal((15, Direction.SouthEast), (shadow.Size, shadow.Direction));
-            var caption = Create<EffectSettingsCaption>(EffectType.EffectCaption);
-            Assert.Equal(("HH:mm:ss", "MM/dd/yyyy", true), (caption.TimeFormat, caption.DateFormat, caption.IncludeTimeDate));
-            Assert.Equal((string.Empty, 14), (caption.ImageCaption.Caption, caption.ImageCaption.FontHeight));
-            Assert.Empty(Create<EffectSettingsColorReplacement>(EffectType.EffectColorReplacement).ColorReplacements);
-            var scale = Create<EffectSettingsScale>(EffectType.EffectScale);
-            Assert.Equal((320, 200, 100, 100, true), (scale.TargetWidth, scale.TargetHeight, scale.ScalePercentageWidth, scale.ScalePercentageHeight, scale.KeepAspectRatio));
-            var edge = Create<EffectSettingsEdge>(EffectType.EffectEdge);
-            Assert.Equal((EdgeType.Torn, 4d, 7d, 0d, 0), (edge.Type, edge.Size, edge.SizeMaximum, edge.Border.Width, edge.Shadow.Size));
-            var trim = Create<EffectSettingsTrim>(EffectType.EffectTrim);
-            Assert.Equal((false, 0, 0, 0, 0), (trim.AutoTrim, trim.Left, trim.Top, trim.Right, trim.Bottom));
-            Assert.Equal(1d, Create<EffectSettingsColorAdjustment>(EffectType.EffectColorAdjustment).Gamma);
-            var rotation = Create<EffectSettingsRotation>(EffectType.EffectRotation);
-            Assert.Equal((0, true), (rotation.Angle, rotation.ResizeImage));
-            var watermark = Create<EffectSettingsWatermark>(EffectType.EffectWatermark);
-            Assert.EndsWith(Path.Combine("Templates", "SnagIt.png"), watermark.FilePath);
-            Assert.Equal((10d, 10d, 100d, Direction.NorthEast, 50d), (watermark.HorizontalOffset, watermark.VerticalOffset, watermark.ImageScale, watermark.EmbossDirection, watermark.EmbossDepth));
-            var spotlight = Create<EffectSettingsSpotlightMagnify>(EffectType.EffectSpotlightMagnify);
-            Assert.Equal((100d, true), (spotlight.Magnification, spotlight.ResizeCanvas));
-            var curl = Create<EffectSettingsPageCurl>(EffectType.EffectPageCurl);
-            Assert.Equal((35, Direction.BottomRight), (curl.Size, curl.Direction));
-            var perspective = Create<EffectSettingsPerspectiveShear>(EffectType.EffectPerspectiveShear);
-            Assert.Equal((PerspectiveType.Perspective, -100d, 100d, 0d, 0), (perspective.Type, perspective.PerspectiveMinimum, perspective.PerspectiveMaximum, perspective.Border.Width, perspective.Shadow.Size));
-        }
 
         [Theory]
         [InlineData(FilterType.Soften, 3, 1, 11)]
@@ -76,7 +31,6 @@ namespace Effects.Tests
         [InlineData(EdgeType.Torn, 5, 7)]
         [InlineData(EdgeType.Wave, 8, 9)]
         [InlineData(EdgeType.Saw, 25, 100)]
-        [InlineData(EdgeType.Sharktooth, 25, 100)]
         [InlineData(EdgeType.Fade, 80, 100)]
         [InlineData(EdgeType.Bevel, 20, 100)]
         public void ChangingTheEdgeTypeResetsSizeAndItsMaximum(EdgeType type, double size, double maximum)

@@ -19,6 +19,7 @@ using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.MessageBoxes;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
+using ObsaDex.Logging;
 using Unity.Interception.Utilities;
 
 /// <summary>

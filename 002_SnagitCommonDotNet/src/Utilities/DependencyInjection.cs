@@ -24,6 +24,7 @@ using SystemWrapper.IO;
 using Unity.Injection;
 using Unity.Lifetime;
 using ObsaDex.ExtensibilityFramework.Plugins;
+using ObsaDex.Logging;
 
 namespace SnagitCommonDotNet.Utilities
 {

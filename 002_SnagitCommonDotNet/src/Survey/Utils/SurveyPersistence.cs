@@ -89,8 +89,8 @@ namespace SnagitCommonDotNet.Survey.Utils
       private bool SaveAnswerLocally(SurveyAnswer answer)
       {
          AnswerSaveState state = AnswerSaveState.SavedLocally;
-         // The state is set before the write so the stored answer carries it; set after, the file
-         // kept Undefined.
+         // The state is set before the write so the stored answer carries it; a failed write puts
+         // it back to Undefined.
          answer.SaveState = state;
          var localSave = mLocalSettings.SaveAnswer(answer);
          if (localSave)
