@@ -53,5 +53,10 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
 				RestartLaterOkButton.IsCancel = true;
 			}
 		}
+
+		private void OnRestartNowClicked(object sender, RoutedEventArgs e)
+		{
+			DialogResult = true;
+		}
 	}
 }
