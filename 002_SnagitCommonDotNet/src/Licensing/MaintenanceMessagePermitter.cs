@@ -15,8 +15,7 @@ namespace SnagitCommonDotNet.Licensing
         /// An evaluation copy has no maintenance to expire. Otherwise the message is due unless the
         /// expiry date, read in invariant culture, is today or later; a missing or unreadable date
         /// counts as expired. A due message is permitted unless its maintenance URL is already in the
-        /// cache; when permitted, the URL is recorded with the date shown. A cache that can't be
-        /// written leaves the message permitted next time too.
+        /// cache; when permitted, the URL is recorded with the date shown.
         /// </summary>
         public static bool CanShowMessage(SnagitLicenseInfo licenseInfo)
         {
@@ -34,13 +33,7 @@ namespace SnagitCommonDotNet.Licensing
                 return false;
 
             shown.Add(new MaintenanceCacheData { MaintenanceUrl = url, ShownDate = DateTime.Now });
-            try
-            {
-                cache.SerializeInfo(shown);
-            }
-            catch (Exception)
-            {
-            }
+            cache.SerializeInfo(shown);
 
             return true;
         }
