@@ -1,4 +1,4 @@
-// Stand-in for the cloud account services: profiles (…/profileapi/…), assessments
+// Stand-in for the cloud account services: profiles (…/profileapi/v3/…), assessments
 // (v3/assessments/) and activation keys (keys/{obsaDexId}).
 using System;
 using System.Collections.Generic;
@@ -27,20 +27,16 @@ namespace CloudServices.StandIn
         /// <summary>
         /// Any signed-in caller may read profiles; only their owner writes them. The id "profile" means
         /// the caller, and a single profile read that way carries the caller's id as "uniqueID". The
-        /// paths are taken after the "profileapi" segment, with or without "v3/".
+        /// paths are taken after the "profileapi/v3" segments; without "v3/" there is no endpoint.
         /// </summary>
         private Reply Profiles(Call c)
         {
             var at = Array.FindIndex(c.Path, s => s.Equals("profileapi", StringComparison.OrdinalIgnoreCase));
-            if (at < 0)
+            if (at < 0 || c.Path.ElementAtOrDefault(at + 1) != "v3")
             {
                 return null;
             }
-            var r = c.Path.Skip(at + 1).ToArray();
-            if (r.Length > 0 && r[0] == "v3")
-            {
-                r = r.Skip(1).ToArray();
-            }
+            var r = c.Path.Skip(at + 2).ToArray();
             if (c.Method == "POST" && r.Length == 2 && r[1] == "multi-get" && (r[0] == "profiles" || r[0] == "emailprofiles"))
             {
                 var ids = r[0] == "profiles"

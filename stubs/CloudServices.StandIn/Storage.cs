@@ -209,8 +209,10 @@ namespace CloudServices.StandIn
             ownerObsaDexId = file.Owner
         };
 
+        private static string ContentName(StoredFile file) => string.IsNullOrEmpty(file.Name) ? "content" : file.Name;
+
         private string ContentUrl(StoredFile file) =>
-            BaseUrl + "content/" + file.Id + "/" + Uri.EscapeDataString(string.IsNullOrEmpty(file.Name) ? "content" : file.Name);
+            BaseUrl + "content/" + file.Id + "/" + Uri.EscapeDataString(ContentName(file));
 
         private Reply Metadata(Call c)
         {
@@ -369,7 +371,7 @@ namespace CloudServices.StandIn
 
         /// <summary>
         /// Anonymous: content/{fileId}/{fileName} gives a completed file's bytes (and counts a view);
-        /// content/{fileId}/[{folder}/]{thumbnail} answers for each thumbnail made.
+        /// content/{fileId}/[{folder}/]{thumbnail} answers for each thumbnail made; any other name is 404.
         /// </summary>
         private Reply Content(Call c)
         {
@@ -383,7 +385,7 @@ namespace CloudServices.StandIn
             {
                 return new Reply { Status = 200, ContentType = "image/png" };
             }
-            if (file.Content == null || folder.Length > 0)
+            if (file.Content == null || folder.Length > 0 || fileName != ContentName(file))
             {
                 return Error(404, "No such content.");
             }

@@ -84,17 +84,20 @@ namespace Api.Tests
         }
 
         [Fact]
-        public async Task ThumbnailIsMadeAndReadyBesideTheContent()
+        public async Task ThumbnailIsReadyOnceMadeBesideTheContent()
         {
             using var cloud = new Cloud();
             var id = (await Upload(cloud)).FileId;
             var thumbnails = new ThumbnailApi(new Uri(cloud.Url), new Uri(cloud.Url), cloud.Tokens(), cloud.Http);
+            var unmade = await thumbnails.GetThumbnailAsync(id, null, "t.png");
+            var readyBefore = await unmade.IsReadyAsync(cloud.Http);
 
-            var thumbnail = await thumbnails.CreateThumbnailAsync(id, new ThumbnailRequestInfo("t.png") { Folder = "small" });
+            var made = (await thumbnails.CreateThumbnailsAsync(id, new[] { new ThumbnailRequestInfo("t.png"), new ThumbnailRequestInfo("t.png") { Folder = "small" } })).ToList();
 
-            Assert.Equal($"{cloud.Url}content/{id}/small/t.png", thumbnail.Url);
-            Assert.True(await thumbnail.IsReadyAsync(cloud.Http));
-            Assert.False(await new Thumbnail(thumbnail.Url + "x").IsReadyAsync(cloud.Http));
+            Assert.False(readyBefore);
+            Assert.Equal(new[] { $"{cloud.Url}content/{id}/t.png", $"{cloud.Url}content/{id}/small/t.png" }, made.Select(t => t.Url));
+            Assert.True(await unmade.IsReadyAsync(cloud.Http));
+            Assert.True(await made[1].IsReadyAsync(cloud.Http));
         }
     }
 }

@@ -22,8 +22,8 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 			this.HttpClient = httpClient;
 			this._accessTokenProvider = accessTokenProvider;
 			// With a relative path lacking a leading slash, the last segment of accountSiteUrl is
-			// replaced unless that URL ends with '/'. Record paths appended later replace "v3" in
-			// the same way unless this base ends with '/'.
+			// replaced unless that URL ends with '/'. The version path ends with '/', so record paths
+			// appended later go after "v3".
 			this._profileApiUrl = new Uri(new Uri(accountSiteUrl), ProfileApiVersionPath);
 		}
 
@@ -31,7 +31,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 
 		#region Fields and Properties
 
-		public static readonly string ProfileApiVersionPath = "api.example/profileapi/v3";
+		public static readonly string ProfileApiVersionPath = "api.example/profileapi/v3/";
 		public static readonly string DefaultProfileName = "%default%";
 
 		private readonly IOauth2AccessTokenProvider _accessTokenProvider;
