@@ -166,15 +166,11 @@ namespace CloudServices.StandIn
             {
                 return null;
             }
-            if (!_quizzes.TryGetValue(r[idAt], out var quiz))
-            {
-                return Error(404, $"No assessment {r[idAt]}.");
-            }
-            if (c.Method == "POST" && r.Length == 2 && r[1] == "responses")
+            var denied = FindOwned(c, _quizzes, r[idAt], "assessment", q => q.Owner, out var quiz);
+            if (quiz != null && c.Method == "POST" && r.Length == 2 && r[1] == "responses")
             {
                 return AddResponse(c, quiz);
             }
-            var denied = NotOwner(c, quiz.Owner);
             if (denied != null)
             {
                 return denied;

@@ -103,11 +103,7 @@ namespace CloudServices.StandIn
                 }
                 if (p.Length == 3 && c.Method == "DELETE")
                 {
-                    if (!_collections.TryGetValue(p[2], out var collection))
-                    {
-                        return Error(404, $"No collection {p[2]}.");
-                    }
-                    var denied = NotOwner(c, collection.Owner);
+                    var denied = FindOwned(c, _collections, p[2], "collection", r => r.Owner, out var collection);
                     if (denied != null)
                     {
                         return denied;
@@ -177,11 +173,7 @@ namespace CloudServices.StandIn
             {
                 return Error(422, "CollectionName, Name and Content are required.");
             }
-            if (!_collections.TryGetValue(collectionName, out var collection))
-            {
-                return Error(404, $"No collection {collectionName}.");
-            }
-            var denied = NotOwner(c, collection.Owner);
+            var denied = FindOwned(c, _collections, collectionName, "collection", r => r.Owner, out var collection);
             if (denied != null)
             {
                 return denied;
@@ -278,12 +270,7 @@ namespace CloudServices.StandIn
                 {
                     folder = RootFolder(c.Session.Sub);
                 }
-                else if (!_folders.TryGetValue(folderHash, out folder))
-                {
-                    return Error(404, $"No folder {folderHash}.");
-                }
-                var denied = NotOwner(c, folder.Owner);
-                if (denied != null)
+                else if (FindOwned(c, _folders, folderHash, "folder", r => r.Owner, out folder) is Reply denied)
                 {
                     return denied;
                 }
@@ -295,11 +282,7 @@ namespace CloudServices.StandIn
             {
                 return null;
             }
-            if (!_media.TryGetValue(c.Path[1], out var media))
-            {
-                return Error(404, $"No media {c.Path[1]}.");
-            }
-            var notOwner = NotOwner(c, media.Owner);
+            var notOwner = FindOwned(c, _media, c.Path[1], "media", r => r.Owner, out var media);
             if (notOwner != null)
             {
                 return notOwner;
@@ -397,12 +380,7 @@ namespace CloudServices.StandIn
             {
                 parent = RootFolder(owner);
             }
-            else if (!_folders.TryGetValue(rest[0], out parent))
-            {
-                return Error(404, $"No folder {rest[0]}.");
-            }
-            denied = NotOwner(c, parent.Owner);
-            if (denied != null)
+            else if ((denied = FindOwned(c, _folders, rest[0], "folder", r => r.Owner, out parent)) != null)
             {
                 return denied;
             }

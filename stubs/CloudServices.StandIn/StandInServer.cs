@@ -131,10 +131,6 @@ namespace CloudServices.StandIn
             try
             {
                 response.StatusCode = reply.Status;
-                if (reply.Location != null)
-                {
-                    response.RedirectLocation = reply.Location;
-                }
                 if (reply.ContentType != null)
                 {
                     response.ContentType = reply.ContentType;
@@ -203,6 +199,14 @@ namespace CloudServices.StandIn
             return c.Session?.Sub == owner ? null : Error(403, "The record belongs to another user.");
         }
 
+        /// <summary>
+        /// Looks a record up by its key: 404 when there is none, else as NotOwner with its owner.
+        /// </summary>
+        private static Reply FindOwned<T>(Call c, Dictionary<string, T> records, string key, string what, Func<T, string> owner, out T record)
+        {
+            return !records.TryGetValue(key, out record) ? Error(404, $"No {what} {key}.") : NotOwner(c, owner(record));
+        }
+
         private static string Str(JToken json, string name)
         {
             var value = (json as JObject)?.GetValue(name, StringComparison.OrdinalIgnoreCase);
@@ -245,7 +249,6 @@ namespace CloudServices.StandIn
             public int Status;
             public string ContentType;
             public byte[] Body;
-            public string Location;
         }
 
         private sealed class Call

@@ -52,11 +52,7 @@ namespace CloudServices.StandIn
             {
                 return null;
             }
-            if (!_files.TryGetValue(rest[0], out var file))
-            {
-                return Error(404, $"No file {rest[0]}.");
-            }
-            var denied = NotOwner(c, file.Owner);
+            var denied = FindOwned(c, _files, rest[0], "file", r => r.Owner, out var file);
             if (denied != null)
             {
                 return denied;
@@ -95,11 +91,7 @@ namespace CloudServices.StandIn
             var fileUrl = Str(body, "fileUrl");
             if (existingId != null)
             {
-                if (!_files.TryGetValue(existingId, out var source))
-                {
-                    return Error(404, $"No file {existingId}.");
-                }
-                var denied = NotOwner(c, source.Owner);
+                var denied = FindOwned(c, _files, existingId, "file", r => r.Owner, out var source);
                 if (denied != null)
                 {
                     return denied;
@@ -224,11 +216,7 @@ namespace CloudServices.StandIn
             {
                 return Search(c);
             }
-            if (!_files.TryGetValue(c.Path[1], out var file))
-            {
-                return Error(404, $"No file {c.Path[1]}.");
-            }
-            var denied = NotOwner(c, file.Owner);
+            var denied = FindOwned(c, _files, c.Path[1], "file", r => r.Owner, out var file);
             if (denied != null)
             {
                 return denied;
@@ -337,11 +325,7 @@ namespace CloudServices.StandIn
             {
                 return Error(422, "FileId and Thumbnails are required.");
             }
-            if (!_files.TryGetValue(fileId, out var file))
-            {
-                return Error(404, $"No file {fileId}.");
-            }
-            var denied = NotOwner(c, file.Owner);
+            var denied = FindOwned(c, _files, fileId, "file", r => r.Owner, out var file);
             if (denied != null)
             {
                 return denied;
