@@ -3,25 +3,25 @@ using System;
 
 namespace ObsaDex.CloudServices.OAuthAccessTokenProvider
 {
-    /// <summary>
-    /// Client credentials, token server and scopes for a client-credentials grant.
-    /// </summary>
-    public class AccessTokenRequestConfig
-    {
-        /// <summary>
-        /// The redirect URI plays no part in a client-credentials grant, so it is not kept.
-        /// </summary>
-        public AccessTokenRequestConfig(string clientId, string clientSecret, string stsUrl, Uri redirectUri, string[] scopes)
-        {
-            ClientId = clientId;
-            ClientSecret = clientSecret;
-            StsUrl = stsUrl;
-            Scopes = scopes;
-        }
+	/// <summary>
+	/// Client credentials, token server and scopes for a client-credentials grant.
+	/// </summary>
+	public class AccessTokenRequestConfig
+	{
+		/// <summary>
+		/// The redirect URI plays no part in a client-credentials grant, so it is not kept.
+		/// </summary>
+		public AccessTokenRequestConfig(string clientId, string clientSecret, string stsUrl, Uri redirectUri, string[] scopes)
+		{
+			ClientId = clientId;
+			ClientSecret = clientSecret;
+			StsUrl = stsUrl;
+			Scopes = scopes;
+		}
 
-        internal string ClientId { get; }
-        internal string ClientSecret { get; }
-        internal string StsUrl { get; }
-        internal string[] Scopes { get; }
-    }
+		internal string ClientId { get; }
+		internal string ClientSecret { get; }
+		internal string StsUrl { get; }
+		internal string[] Scopes { get; }
+	}
 }

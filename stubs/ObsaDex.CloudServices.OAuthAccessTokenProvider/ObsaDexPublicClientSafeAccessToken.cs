@@ -3,15 +3,15 @@ using Newtonsoft.Json;
 
 namespace ObsaDex.CloudServices.OAuthAccessTokenProvider
 {
-    /// <summary>
-    /// The part of a token that may be shown to a public client: the token itself and its type.
-    /// </summary>
-    public class ObsaDexPublicClientSafeAccessToken
-    {
-        [JsonProperty("access_token")]
-        public string AccessToken { get; set; }
+	/// <summary>
+	/// The part of a token that may be shown to a public client: the token itself and its type.
+	/// </summary>
+	public class ObsaDexPublicClientSafeAccessToken
+	{
+		[JsonProperty("access_token")]
+		public string AccessToken { get; set; }
 
-        [JsonProperty("token_type")]
-        public string TokenType { get; set; }
-    }
+		[JsonProperty("token_type")]
+		public string TokenType { get; set; }
+	}
 }

@@ -4,16 +4,16 @@ using Xunit;
 
 namespace Api.Tests
 {
-    public class UploadTests
-    {
-        [Fact]
-        public void ExpectedChunkCalculatorSplitsIntoFullChunksAndARest()
-        {
-            var chunks = new ExpectedChunkCalculator(4).Calculate(10);
+	public class UploadTests
+	{
+		[Fact]
+		public void ExpectedChunkCalculatorSplitsIntoFullChunksAndARest()
+		{
+			var chunks = new ExpectedChunkCalculator(4).Calculate(10);
 
-            Assert.Equal(new long[] { 0, 1, 2 }, chunks.Select(c => c.Index));
-            Assert.Equal(new[] { 4, 4, 2 }, chunks.Select(c => c.SizeInBytes));
-            Assert.Empty(new ExpectedChunkCalculator(4).Calculate(0));
-        }
-    }
+			Assert.Equal(new long[] { 0, 1, 2 }, chunks.Select(c => c.Index));
+			Assert.Equal(new[] { 4, 4, 2 }, chunks.Select(c => c.SizeInBytes));
+			Assert.Empty(new ExpectedChunkCalculator(4).Calculate(0));
+		}
+	}
 }
