@@ -140,9 +140,9 @@ namespace Identity.Product.Services.Impl
 			var codeChallenge = m_PkceGenerator.GetCodeChallenge(codeVerifier);
 
 			var builder = new UriBuilder(GetSignInLink());
-			// Scopes are joined with "+". Because the collection URL-encodes values, a "+" inside
-			// the value is percent-encoded again in the query.
-			var separator = NeverTranslate("+");
+			// Scopes are joined with a space. Because the collection URL-encodes values, the space
+			// appears as "+" in the query.
+			var separator = NeverTranslate(" ");
 			// ParseQueryString keeps any query already on the sign-in link and overwrites only the
 			// keys set below.
 			NameValueCollection parameters = HttpUtility.ParseQueryString(builder.Query);
@@ -1374,7 +1374,8 @@ namespace Identity.Product.Services.Impl
 				var signOutUri = GetSignOutRedirectLink();
 				var query = HttpUtility.ParseQueryString(uriBuilder.Query);
 				query[NeverTranslate("client_id")] = m_Product.Credentials.ClientIdentifier;
-				query[NeverTranslate("redirect_uri")] = signOutUri.ToString();
+				if (signOutUri != null)
+					query[NeverTranslate("redirect_uri")] = signOutUri.ToString();
 				uriBuilder.Query = query.ToString();
 				if (!string.IsNullOrEmpty(uriBuilder.Uri.AbsolutePath))
 				{
