@@ -253,6 +253,7 @@ namespace SnagitCommonDotNet.Behaviors
           IsDragging = true;
           MouseCaptureElement.MouseMove += OnMouseCaptureMove;
           MouseCaptureElement.MouseUp += OnMouseCaptureRelease;
+          MouseCaptureElement.LostMouseCapture += OnMouseCaptureLost;
           // The data is taken once at drag start, so a clone made by GetDragData is reused for
           // every move and for the drop.
           _dragData = GetDragData();
@@ -336,6 +337,7 @@ namespace SnagitCommonDotNet.Behaviors
       RemoveDragVisual();
       MouseCaptureElement.MouseMove -= OnMouseCaptureMove;
       MouseCaptureElement.MouseUp -= OnMouseCaptureRelease;
+      MouseCaptureElement.LostMouseCapture -= OnMouseCaptureLost;
       MouseCaptureElement.ReleaseMouseCapture();
 
       if (DragCompletedCommand != null)
@@ -345,6 +347,21 @@ namespace SnagitCommonDotNet.Behaviors
       }
 
       // Clear the drag data
+      _dragData = null;
+    }
+
+    /// <summary>
+    /// Gets called when mouse capture is lost without a button release; ends the drag without a drop
+    /// </summary>
+    /// <param name="sender">Event Sender</param>
+    /// <param name="e">Event arguments</param>
+    private void OnMouseCaptureLost(object sender, MouseEventArgs e)
+    {
+      IsDragging = false;
+      RemoveDragVisual();
+      MouseCaptureElement.MouseMove -= OnMouseCaptureMove;
+      MouseCaptureElement.MouseUp -= OnMouseCaptureRelease;
+      MouseCaptureElement.LostMouseCapture -= OnMouseCaptureLost;
       _dragData = null;
     }
 
