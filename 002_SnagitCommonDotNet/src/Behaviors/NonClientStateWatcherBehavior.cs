@@ -16,6 +16,8 @@ namespace SnagitCommonDotNet.Behaviors
     /// </summary>
     private const int WmNcActivate = 0x0086;
 
+    private HwndSource _hookedSource;
+
     /// <summary>
     /// DP that corresponds to a bool - true if the borderless window is active and not minimized, otherwise false
     /// </summary>
@@ -53,6 +55,8 @@ namespace SnagitCommonDotNet.Behaviors
     {
       AssociatedObject.Loaded -= OnWindowLoaded;
       AssociatedObject.StateChanged -= OnWindowStateChanged;
+      _hookedSource?.RemoveHook(WndProc);
+      _hookedSource = null;
     }
 
     /// <summary>
@@ -67,6 +71,7 @@ namespace SnagitCommonDotNet.Behaviors
       // OnAttached.
       var source = HwndSource.FromHwnd(new WindowInteropHelper(AssociatedObject).Handle);
       source?.AddHook(WndProc);
+      _hookedSource = source;
     }
 
     /// <summary>
