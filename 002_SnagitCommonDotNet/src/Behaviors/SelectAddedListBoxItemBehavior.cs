@@ -29,6 +29,7 @@ namespace SnagitCommonDotNet.Behaviors
 			// its CollectionChanged subscription to the new collection.
 			_itemsSourceDescriptor = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ListBox));
 			_itemsSourceDescriptor.AddValueChanged(AssociatedObject, OnListBoxSourceChanged);
+			OnListBoxSourceChanged(AssociatedObject, System.EventArgs.Empty);
 		}
 
 		/// <summary>
