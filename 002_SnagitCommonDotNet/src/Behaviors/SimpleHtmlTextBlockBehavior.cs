@@ -214,9 +214,14 @@ namespace SnagitCommonDotNet.Behaviors
 			int nextSimpleInline = clientText.IndexOf(
 				BulletedListElementStart,
 				StringComparison.Ordinal);
+			int nextBold = clientText.IndexOf(BoldStart, StringComparison.Ordinal);
+			if (nextBold > 0 && (nextSimpleInline <= 0 || nextBold < nextSimpleInline))
+			{
+				nextSimpleInline = nextBold;
+			}
 
-			// Plain text runs up to the next list start; at position zero the list branch has
-			// already taken it.
+			// Plain text runs up to the next list or bold start; at position zero those branches
+			// have already taken it.
 			if (nextSimpleInline > 0)
 			{
 				var regularText = clientText.Substring(0, nextSimpleInline);
@@ -224,7 +229,7 @@ namespace SnagitCommonDotNet.Behaviors
 				return new Run(regularText);
 			}
 
-			// With no later list, the rest of the string, bold tags included, becomes one plain
+			// With no later list or bold start, the rest of the string becomes one plain
 			// run.
 			var finalRun = new Run(clientText);
 			clientText = string.Empty;
