@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
@@ -12,11 +14,18 @@ namespace SnagitCommonDotNet.Behaviors
 		protected override void OnAttached()
 		{
 			AssociatedObject.SizeChanged += associatedObject_SizeChanged;
+			DependencyPropertyDescriptor.FromProperty(TextBlock.TextProperty, typeof(TextBlock)).AddValueChanged(AssociatedObject, associatedObject_TextChanged);
 		}
 
 		protected override void OnDetaching()
 		{
 			AssociatedObject.SizeChanged -= associatedObject_SizeChanged;
+			DependencyPropertyDescriptor.FromProperty(TextBlock.TextProperty, typeof(TextBlock)).RemoveValueChanged(AssociatedObject, associatedObject_TextChanged);
+		}
+
+		private void associatedObject_TextChanged(object sender, EventArgs e)
+		{
+			UpdateTooltip();
 		}
 
 		private void associatedObject_SizeChanged(object sender, SizeChangedEventArgs e)
