@@ -77,9 +77,18 @@ public partial class EnhancedTooltip
 
     private async void _killPollContentTimer_Tick(object sender, EventArgs e)
     {
-        string heightString =
-            await _snagitWebView.WebView.ExecuteScriptAsync(
-                "document.getElementById('webViewImageOuter').getBoundingClientRect().top");
+        string heightString;
+        try
+        {
+            heightString =
+                await _snagitWebView.WebView.ExecuteScriptAsync(
+                    "document.getElementById('webViewImageOuter').getBoundingClientRect().top");
+        }
+        catch (Exception)
+        {
+            // The view may have been closed and disposed while the script was running.
+            return;
+        }
         // A failed script or a missing element returns text that does not parse, so the reading is
         // skipped and polling continues.
         if (double.TryParse(heightString, NumberStyles.Float, CultureInfo.InvariantCulture, out double height))
@@ -234,6 +243,11 @@ public partial class EnhancedTooltip
         // making a second one.
         if (!_debounceTimer.IsEnabled && this.IsOpen == false)
         {
+            if (_snagitWebView != null)
+            {
+                TryCloseWebView();
+            }
+
             _debounceTimer.Start();
             bool enableEnhancedTooltips =
                 SnagitCommonDotNet.Registry.RegistryConfig.GetValue(BoolItem.EnableEnhancedTooltips);
