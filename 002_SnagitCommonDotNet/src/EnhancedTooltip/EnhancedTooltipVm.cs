@@ -48,12 +48,12 @@ namespace SnagitCommonDotNet.EnhancedTooltip
         /// <param name="enable">true enables all the standard tooltips in the placement target, false disables them</param>
         public void ToggleDefaultTooltips(bool enable)
         {
-            // The field holds the last value passed in; this call skips the tree walk when nothing
-            // changed.
-            if (enable != _isEnhancedToolTipsDisabled)
+            // The field holds whether the standard tooltips are currently disabled; this call skips
+            // the tree walk when nothing changed.
+            if (enable == _isEnhancedToolTipsDisabled)
             {
                 EnhancedTooltipLoader.ToggleToolTips(_placementTarget, enable);
-                _isEnhancedToolTipsDisabled = enable;
+                _isEnhancedToolTipsDisabled = !enable;
             }
         }
 
