@@ -610,6 +610,11 @@ internal class OutputInstaller : IOutputInstaller, IOutputInstallerInterop
 
 		var addedModules = args.Modules.OfType<ObsaDexOutput>().ToList();
 
+		if (addedModules.Count == 0)
+		{
+			return;
+		}
+
 		UtilityMethods.CallOnUIThread(() =>
 		{
 			var newModule = addedModules.First();
