@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -137,15 +138,27 @@ namespace SnagitCommonDotNet.Outputs
                     case OutputThreadingMode.STAWorkerThread:
                         // This output must run on a dedicated STA thread, and that thread is
                         // joined on a pool task so the caller's thread stays free while it works.
+                        Exception threadException = null;
                         var thread = new Thread(() =>
                         {
-                            result = output.TryOutput(new[] { fileMetaData },
-                                this, _cancellationTokenSource.Token).FirstOrDefault();
+                            try
+                            {
+                                result = output.TryOutput(new[] { fileMetaData },
+                                    this, _cancellationTokenSource.Token).FirstOrDefault();
+                            }
+                            catch (Exception ex)
+                            {
+                                threadException = ex;
+                            }
                         });
                         thread.SetApartmentState(ApartmentState.STA);
 
                         thread.Start();
                         await Task.Factory.StartNew(() => thread.Join());
+                        if (threadException != null)
+                        {
+                            ExceptionDispatchInfo.Capture(threadException).Throw();
+                        }
                         break;
                     case OutputThreadingMode.BackgroundWorkerThreadAsync:
                         var outputResults = await output.TryOutputAsync(new[] { fileMetaData },
