@@ -39,9 +39,8 @@ namespace SnagitCommonDotNet.ProgramOutput
          m_Controller = controller;
          m_ParentWindowWrapper = parentWindowWrapper;
          m_ProgramOutputSettingsSerializer = serializer;
-         // The defaults are replaced straight away by the reload inside
-         // RemoveMissingProgramEntries. If nothing is stored, the result is an empty list and the
-         // defaults never reach the serializer.
+         // The defaults are replaced by the reload inside RemoveMissingProgramEntries when a
+         // stored list exists. If nothing is stored, the defaults are kept, pruned and saved.
          InitializeDefaultProgramsSettings();
          RemoveMissingProgramEntries();
       }
@@ -260,10 +259,11 @@ namespace SnagitCommonDotNet.ProgramOutput
       private void ReloadProgramOutputSettingsInternal()
       {
          var settings = m_ProgramOutputSettingsSerializer.MigrateAndDeserialize("program_output_settings_list");
-         // A missing or unreadable store produces an empty list, never null.
+         // A missing or unreadable store keeps the current list, or produces an empty list if
+         // there is none, never null.
          ProgramOutputs = settings != null
             ? new ObservableCollection<ProgramOutputSettings>( settings)
-            : new ObservableCollection<ProgramOutputSettings>();
+            : ProgramOutputs ?? new ObservableCollection<ProgramOutputSettings>();
       }
 
       private void SaveProgramOutputSettingsInternal()
