@@ -70,7 +70,10 @@ namespace SnagitCommonDotNet.Utilities
 		public static bool PathIsNetworkPath( string path )
 		{
 			// A path that cannot be resolved becomes empty, so it never counts as a network path.
-			return ActualPathFromLocalPath( path ).StartsWith( @"\\" );
+			string actualPath = ActualPathFromLocalPath( path );
+			if( actualPath.StartsWith( @"\\?\" ) )
+				return actualPath.StartsWith( @"\\?\UNC\", StringComparison.OrdinalIgnoreCase );
+			return actualPath.StartsWith( @"\\" );
 		}
 	}
 }
