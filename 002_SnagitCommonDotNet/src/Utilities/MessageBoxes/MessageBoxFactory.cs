@@ -1558,11 +1558,10 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
                         Resources.DeleteFileDialogTitle,
                         null,
                         CustomMessageBoxIconType.None);
-                    // In this box the Yes button is the cancel button and No is the default. Enter
-                    // answers No and Escape answers Yes, while the ids still map Yes to Accept and
-                    // No to Cancel.
-                    messageBox.AddButton(Resources.DeleteFileDialogYes, AcceptButtonId, true);
-                    messageBox.AddButton(Resources.DeleteFileDialogNo, CancelButtonId, false, true);
+                    // In this box No is both the cancel and the default button. Enter and Escape
+                    // both answer No, while the ids still map Yes to Accept and No to Cancel.
+                    messageBox.AddButton(Resources.DeleteFileDialogYes, AcceptButtonId);
+                    messageBox.AddButton(Resources.DeleteFileDialogNo, CancelButtonId, true, true);
                     break;
                 }
                 case ContextualMessageBoxType.ThemeFontCopyrightCheck:
