@@ -64,7 +64,7 @@ namespace SnagitCommonDotNet.Web
 			// Runs once per control: after a successful navigation, later Source or background
 			// changes are ignored, so a new Source does not navigate. A null Source waits until
 			// one is set.
-			if (Source == null || _navigated)
+			if (Source == null || _navigated || _settingUp)
 			{
 				return;
 			}
@@ -74,6 +74,7 @@ namespace SnagitCommonDotNet.Web
 
 			try
 			{
+				_settingUp = true;
 				// The environment is created on every attempt, including each Retry before the
 				// first navigation succeeds.
 				var options = new CoreWebView2EnvironmentOptions("--edge-webview-enable-features=msSmartScreenProtection", null, null, false);
@@ -105,6 +106,10 @@ namespace SnagitCommonDotNet.Web
 			{
 				// In the event this fails, we show the no connection control.
 				Dispatcher?.Invoke(DispatchOnWebView2InitializationError);
+			}
+			finally
+			{
+				_settingUp = false;
 			}
 		}
 
@@ -336,6 +341,7 @@ namespace SnagitCommonDotNet.Web
 		public event EventHandler<EventArgs> OnEnsureCoreWebView2Failed;
 		public const string LOCAL_FILES = "http://LocalFiles";
 		private bool _navigated;
+		private bool _settingUp;
 
 		public void Dispose()
 		{
