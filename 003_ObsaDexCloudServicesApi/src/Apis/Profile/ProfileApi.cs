@@ -164,10 +164,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile
 				.ConfigureAwait(false))
 			{
 				var responseData = ProfileApi.ParseUserProfiles(response.Body);
-				// This id only equals the literal "profiles multi-get", which maps to a path other
-				// than the batch route; the id is then taken from the response, and Single throws
-				// unless exactly one account came back.
-				if (obsaDexId == "profiles multi-get")
+				// For the current-user id "profile" (in any case) the real id is taken from the
+				// response, and Single throws unless exactly one account came back.
+				if (obsaDexId.ToLowerInvariant() == "profile")
 				{
 					obsaDexId = responseData.Keys.Single();
 				}
