@@ -6,6 +6,7 @@ namespace ObsaDex.CloudServices.Api.Models.AssetService
 	/// <summary>
 	/// A simple wrapper for information about an Asset.
 	/// </summary>
+	[DataContract]
 	public class Asset
 	{
 		/// <summary>
