@@ -2,6 +2,7 @@ namespace ObsaDex.CloudServices.Api.Models.AssetService
 {
     using Newtonsoft.Json;
     using System;
+    using System.Globalization;
 
     /// <summary>
     /// Request body for creating an asset; the serialized dates travel as the Start and End
@@ -17,7 +18,7 @@ namespace ObsaDex.CloudServices.Api.Models.AssetService
         {
             get
             {
-                return $"{StartDate}";
+                return StartDate.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
@@ -30,7 +31,7 @@ namespace ObsaDex.CloudServices.Api.Models.AssetService
         {
             get
             {
-                return $"{EndDate}";
+                return EndDate.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
