@@ -53,7 +53,7 @@ namespace ObsaDex.CloudServices.Api.SystemExtensions
 			else
 			{
 				// Pairs already in the query are kept. The new one is appended after them.
-				uriBuilder.Query = uriBuilder.Query + "<parameter-separator>" + query;
+				uriBuilder.Query = uriBuilder.Query.TrimStart('?') + "<parameter-separator>" + query;
 			}
 			return uriBuilder.Uri;
 		}
