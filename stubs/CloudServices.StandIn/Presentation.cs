@@ -2,6 +2,7 @@
 // media, folders, groups, instance information and survey responses.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -162,8 +163,8 @@ namespace CloudServices.StandIn
 		}
 
 		/// <summary>
-		/// The asset's name is its key. Start and End arrive as date text in the sender's culture and go
-		/// back as dates under both the Start/End and the StartDate/EndDate names.
+		/// The asset's name is its key. Start and End arrive as invariant-culture date text and go back
+		/// as dates under the same names.
 		/// </summary>
 		private Reply CreateAsset(Call c)
 		{
@@ -182,8 +183,8 @@ namespace CloudServices.StandIn
 			{
 				return Error(409, $"Asset {name} exists in {collectionName}.");
 			}
-			DateTime.TryParse(Str(c.Json, "Start"), out var start);
-			DateTime.TryParse(Str(c.Json, "End"), out var end);
+			DateTime.TryParse(Str(c.Json, "Start"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var start);
+			DateTime.TryParse(Str(c.Json, "End"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var end);
 			var asset = new JObject
 			{
 				["AssetKey"] = name,
@@ -192,9 +193,7 @@ namespace CloudServices.StandIn
 				["IsTextContent"] = Str(c.Json, "IsTextContent") == "true",
 				["Name"] = name,
 				["Start"] = start,
-				["End"] = end,
-				["StartDate"] = start,
-				["EndDate"] = end
+				["End"] = end
 			};
 			collection.Assets[name] = asset;
 			return Json(201, asset);

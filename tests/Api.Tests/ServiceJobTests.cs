@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using ObsaDex.CloudServices.Api;
@@ -24,8 +25,12 @@ namespace Api.Tests
 			var assets = new AssetClient(new AssetConfig(cloud.Url, "client-a", "secret", null, cloud.Url, ApiScopes.CollectionsModify), cloud.Http);
 			var start = new DateTime(2024, 1, 2, 3, 4, 5);
 
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+
 			await assets.CreateCollectionAsync("news", "News", "Messages");
 			await assets.CreateAssetAsync("news", "hello", start, start.AddDays(1), "Hi");
+			CultureInfo.CurrentCulture = culture;
 			var collections = await assets.GetAllCollectionsAsync();
 			var filtered = await assets.GetAssetsInCollectionAsync("news", "hel");
 			var asset = await assets.GetAssetAsync("news", "hello");
@@ -85,10 +90,12 @@ namespace Api.Tests
 
 			await profiles.UpsertProfileAsync(new UserProfile("client-a", UserProfile.DefaultProfileName, data));
 			var all = await profiles.GetProfilesAsync("client-a");
+			var mine = await profiles.GetProfilesAsync("Profile");
 			var byEmail = await profiles.GetProfileByEmailAsync("a@example.com", UserProfile.DefaultProfileName);
 			var user = await new AccountClient(tokens, cloud.Url, cloud.Http).GetUserForObsaDexIdAsync("client-a");
 
 			Assert.Equal("Ann", all[UserProfile.DefaultProfileName].Data[UserProfile.DefaultKeys.DisplayName].RawValue);
+			Assert.Equal("client-a", mine[UserProfile.DefaultProfileName].ObsaDexId);
 			Assert.Equal("client-a", byEmail.ObsaDexId);
 			Assert.Equal(("a@example.com", "Ann", true), (user.EmailAddress, user.DisplayName, user.IsActivated));
 		}
