@@ -280,13 +280,16 @@ namespace Common.Tests
             File.WriteAllText( Path.Combine( _resources, "test-surveys.json" ),
                 "{'en':[{'Id':'q1','Question':'Role?','Answers':['Dev','PM']},{'Id':'q2','Question':'Size?','Answers':['1','2'],'ShowTrialUser':false}]," +
                 "'de':[{'Id':'q1','Question':'Rolle?','Answers':['Entw','PM']},{'Id':'q2','Question':'Größe?','Answers':['1','2']}]," +
-                "'fr':[{'Id':'q1','Question':'Rôle?','Answers':['Dev']},{'Id':'q2','Question':'Taille?','Answers':['1','2']}]}" );
+                "'fr':[{'Id':'q1','Question':'Rôle?','Answers':['Dev']},{'Id':'q2','Question':'Taille?','Answers':['1','2']}]," +
+                "'es':[{'Id':'q1','Question':'Rol?'},{'Id':'q2','Question':'Tamaño?','Answers':['1','2']}]}" );
             Thread.CurrentThread.CurrentUICulture = new CultureInfo( "de-DE" );
             var german = Assert.Single( loader.LoadSurveys( "test-surveys.json", true ) );
             Assert.Equal( ( "Rolle?", "Role?", "PM" ), ( german.Question, german.QuestionEn, german.AnswersEn[1] ) );
             Assert.Equal( "Größe?", loader.LoadSurveys( "test-surveys.json", false )[1].Question );
-            // The French set has an answer too few, so English is shown.
+            // The French set has an answer too few and the Spanish set no answers, so English is shown.
             Thread.CurrentThread.CurrentUICulture = new CultureInfo( "fr-FR" );
+            Assert.Equal( "Role?", loader.LoadSurveys( "test-surveys.json", true )[0].Question );
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo( "es-ES" );
             Assert.Equal( "Role?", loader.LoadSurveys( "test-surveys.json", true )[0].Question );
         }
 
