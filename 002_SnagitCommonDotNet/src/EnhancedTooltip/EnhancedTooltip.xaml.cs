@@ -33,7 +33,7 @@ public partial class EnhancedTooltip
         this.PlacementTarget.PreviewMouseDown += PlacementTarget_PreviewMouseDown;
     }
 
-    private void CoreWebView2_DocumentTitleChanged(object sender, EventArgs e)
+    private void CoreWebView2_InitializationCompleted(object sender, EventArgs e)
     {
         try
         {
@@ -142,7 +142,7 @@ public partial class EnhancedTooltip
             _snagitWebView.MouseLeaveWebContent -= EhancedTooltip_MouseLeave;
             _snagitWebView.OnWebView2InitializationError -= SnagitWebView_OnOnWebView2InitializationError;
             _snagitWebView.WebView.CoreWebView2InitializationCompleted -=
-                CoreWebView2_DocumentTitleChanged;
+                CoreWebView2_InitializationCompleted;
             _snagitWebView.WebView.CoreWebView2.DOMContentLoaded -= CoreWebView2GetLoadedContentPosition;
             _snagitWebView.OnEnsureCoreWebView2Failed -= _snagitWebView_OnEnsureCoreWebView2Failed;
             _snagitWebView.WebView.NavigationCompleted -=
@@ -290,7 +290,7 @@ public partial class EnhancedTooltip
             // Hooked before the source is bound so the initialization and navigation events of
             // this load are caught.
             _snagitWebView.WebView.CoreWebView2InitializationCompleted +=
-                CoreWebView2_DocumentTitleChanged;
+                CoreWebView2_InitializationCompleted;
             _snagitWebView.MouseEnterWebContent += EhancedTooltip_MouseEnter;
             _snagitWebView.MouseLeaveWebContent += EhancedTooltip_MouseLeave;
             _snagitWebView.OnWebView2InitializationError += SnagitWebView_OnOnWebView2InitializationError;
