@@ -127,20 +127,20 @@ namespace SnagitCommonDotNet.Survey.Utils
 
          for (var i = 0; i < a.Length; ++i)
          {
-            // If only one side is null, the entries do not match.
-            if (a[i] == null || b[i] == null)
+            // Two null entries match; if only one side is null, the entries do not match.
+            if (a[i] == null && b[i] == null)
             {
-               if (a[i] != null || b[i] != null)
-               {
-                  return false;
-               }
-
                continue;
             }
 
+            if (a[i] == null || b[i] == null)
+            {
+               return false;
+            }
+
             var idsMatch = a[i].Id == b[i].Id;
-            var answersMatch = (a[i].Answers == null && b[i].Answers == null)
-               || (a[i].Answers != null && b[i].Answers != null && a[i].Answers.Length == b[i].Answers.Length);
+            // Two missing answer lists match; one missing list never equals a length.
+            var answersMatch = a[i].Answers?.Length == b[i].Answers?.Length;
 
             if (!idsMatch || !answersMatch)
             {
