@@ -220,7 +220,7 @@ namespace Example
                 return true;
             }
 
-            public bool HasSurveyAnswer() => _posted.Count > 0;
+            public bool HasSurveyAnswer(string surveyId) => _posted.Contains(surveyId);
 
             public bool IsSignedIn => throw new NotSupportedException();
             public string ResolveRedirectToUrl(string redirect) => throw new NotSupportedException();

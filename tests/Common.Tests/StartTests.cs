@@ -66,6 +66,7 @@ namespace Common.Tests
             ITrackerbirdController, IObsaDexIdentityWrapperController
         {
             public readonly List<string> Calls = new List<string>();
+            public readonly List<string> Answered = new List<string>();
             public string ManifestUrl;
             public string User;
             public bool PostWorks = true;
@@ -91,10 +92,14 @@ namespace Common.Tests
             public bool PostSurveyAnswer( string surveyId, string questionText, string answerText, bool optUserIntoEmailMarketing )
             {
                 Calls.Add( $"post {surveyId}: {questionText} {answerText} {optUserIntoEmailMarketing}" );
+                if ( PostWorks )
+                {
+                    Answered.Add( surveyId );
+                }
                 return PostWorks;
             }
 
-            public bool HasSurveyAnswer() => false;
+            public bool HasSurveyAnswer( string surveyId ) => Answered.Contains( surveyId );
             public bool IsSignedIn => User != null;
             public bool LaunchRedirect( string redirect ) => throw new NotSupportedException();
             public bool LaunchHelpRedirect( string redirect ) => throw new NotSupportedException();
@@ -297,7 +302,8 @@ namespace Common.Tests
         public void AnswerIsSavedTrackedAndPostedOnceAFailedPostIsRetriedBySync()
         {
             var persistence = Resolve<ISurveyPersistence>();
-            var survey = Resolve<ISurveyLoader>().LoadSurveys( "surveys.json", true )[0];
+            var surveys = Resolve<ISurveyLoader>().LoadSurveys( "surveys.json", true );
+            var survey = surveys[0];
             survey.Selected = 1;
 
             _host.PostWorks = false;
@@ -307,6 +313,11 @@ namespace Common.Tests
             Assert.Equal( AnswerSaveState.Complete, persistence.SaveAnswer( new SurveyAnswer( survey, false, true ) ) );
             Assert.Equal( new[] { "1=school", "post use: How will you use the app? School True", "post use: How will you use the app? School True" }, _host.Calls );
             Assert.True( persistence.IsQuestionAnswered( "use" ) );
+
+            // An answer to another survey is posted too, though the user has answered one already.
+            surveys[1].Selected = 1;
+            Assert.Equal( AnswerSaveState.Complete, persistence.SaveAnswer( new SurveyAnswer( surveys[1], false, true ) ) );
+            Assert.Equal( "post first_use: Is this your first time using the app? No True", _host.Calls.Last() );
         }
 
         [Fact]

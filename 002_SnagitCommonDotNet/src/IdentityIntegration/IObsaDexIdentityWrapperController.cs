@@ -7,7 +7,7 @@ namespace SnagitCommonDotNet.IdentityIntegration
     /// </summary>
     bool PostSurveyAnswer(string surveyId, string questionText, string answerText, bool optUserIntoEmailMarketing = true);
 
-    bool HasSurveyAnswer();
+    bool HasSurveyAnswer(string surveyId);
 
     string GetUserFullName { get; }
 

@@ -13,10 +13,7 @@ namespace SnagitCommonDotNet.Survey.Utils
          mIdentityWrapper = identityWrapper;
       }
 
-      /// <summary>
-      /// surveyId is not passed on: the wrapper is asked whether any survey answer exists.
-      /// </summary>
-      public bool IsQuestionAnswered(string surveyId) => mIdentityWrapper.HasSurveyAnswer();
+      public bool IsQuestionAnswered(string surveyId) => mIdentityWrapper.HasSurveyAnswer(surveyId);
 
       /// <summary>
       /// The fourth argument is named after email marketing opt-in, and the persistence layer
